@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Holds highlight drawers; highlightPrefab is never assigned here.
+/// </summary>
+public class AttentionDrawerManager : SyrotiaSingletonExisting<AttentionDrawerManager>
+{
+    private List<AttentionDrawer> attentionDrawers = new List<AttentionDrawer>();
+    private AttentionDrawer highlightPrefab;
+
+    public override void InitializeSingleton()
+    {
+        base.InitializeSingleton();
+    }
+
+    public void DrawAttentionTo(Rect screenRect)
+    {
+        highlightPrefab.InstantiateUnderSameParent();
+    }
+}
