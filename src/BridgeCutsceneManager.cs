@@ -152,7 +152,7 @@ public class BridgeCutsceneManager : MonoBehaviour
     private IEnumerator IntroCoroutine()
     {
         Debug.Log("[" + this + "] Playing bridge intro scene. =================================");
-        SyrotiaAudio.TransitionToSnapShot("Cutscene");
+        SyrotiaAudio.TransitionToSnapShot("Cutscene", 1f);
 
         Transform bobLookAtTrackTarget = new GameObject("CutSceneBobLookAt").transform;
 
@@ -436,7 +436,7 @@ public class BridgeCutsceneManager : MonoBehaviour
 
         // Returns audio to the main snapshot only at the very end; stopping the coroutine early
         // would leave the cutscene mix on.
-        SyrotiaAudio.TransitionToSnapShot("Main");
+        SyrotiaAudio.TransitionToSnapShot("Main", 1f);
     }
 
     private void OnDestinationReached()

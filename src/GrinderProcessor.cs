@@ -75,7 +75,7 @@ public class ProcessorGrinder : Processor<GrinderBlueprint>
 		}
 
 		// Only solid particles can be ground; anything else is reported and removed.
-		if (conveyable.particleData.GetVisualState() != ResourceVisualState.Solid)
+		if (conveyable.particleData.GetVisualState() != ResourcePhase.Solid)
 		{
 			SolutionRunner.ReportError("grinder_error_nonsolid", this);
 			Effectory.use.SpawnEffect("ErrorEffect01", GetTransform().position + Vector3.up * 2f);

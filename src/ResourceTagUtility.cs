@@ -75,7 +75,7 @@ public static class ResourceTagUtility
     {
         // The stored value is an integer cast to ResourcePhase. Any value other than Liquid is
         // shown as solid.
-        switch ((ResourcePhase)tag.GetValueAsInt())
+        switch ((ResourcePhase)tag.GetValueAsInt(0))
         {
             case ResourcePhase.Solid:
                 return I2.Loc.LocalizationManager.GetTranslation("tag_solid");

@@ -13,7 +13,7 @@ public class ResourceWrongEffect : MonoBehaviour
         // Template stays hidden so only the clones are visible.
         prefab.gameObject.SetActive(false);
 
-        for (int i = 0; i < data.contents.Length; i++)
+        for (int i = 0; i < data.contents.Count; i++)
         {
             MaterialContent content = data.contents[i];
             if (content.resource == correctResource)

@@ -39,7 +39,7 @@ public class StateLevelSelect : GameStateManager.GameState {
 
 	public override void OnStateExit()
 	{
-		inGameUI.SetSurveyButtonVisible(false); // the game refuses to show the survey button outside of level select state.
+		inGameUI.SetSurveyButtonVisible(false, false); // the game refuses to show the survey button outside of level select state.
 		inGameUI.SetMode(savedUIGroup);
 	}
 }

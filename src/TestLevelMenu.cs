@@ -38,7 +38,7 @@ public class TestLevelMenu : MonoBehaviour
 		{
 			if (handyTestSolution != null)
 			{
-				Solution solutionToBuild = SolutionBuilder.XMLToSolution(handyTestSolution.text);
+				GameSolution solutionToBuild = SolutionBuilder.XMLToSolution(handyTestSolution.text);
 				SolutionBuilder.BuildHintSolution(solutionToBuild);
 			}
 		}

@@ -1,0 +1,7 @@
+// Job script: bridge.
+static class BridgeJob
+{
+	public static void Run()
+	{
+	}
+}

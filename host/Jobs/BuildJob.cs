@@ -1,0 +1,7 @@
+// Job script: build.
+static class BuildJob
+{
+	public static void Run()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Job script: debug.
+static class DebugJob
+{
+	public static void Run()
+	{
+	}
+}

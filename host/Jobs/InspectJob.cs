@@ -1,0 +1,7 @@
+// Job script: inspect.
+static class InspectJob
+{
+	public static void Run()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Job script: intro.
+static class IntroJob
+{
+	public static void Run()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Job script: level-select.
+static class LevelSelectJob
+{
+	public static void Run()
+	{
+	}
+}

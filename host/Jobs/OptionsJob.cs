@@ -1,0 +1,7 @@
+// Job script: options.
+static class OptionsJob
+{
+	public static void Run()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Job script: print.
+static class PrintJob
+{
+	public static void Run()
+	{
+	}
+}

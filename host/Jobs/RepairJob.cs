@@ -1,0 +1,7 @@
+// Job script: repair.
+static class RepairJob
+{
+	public static void Run()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Job script: robot-intro.
+static class RobotIntroJob
+{
+	public static void Run()
+	{
+	}
+}

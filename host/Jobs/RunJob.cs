@@ -1,0 +1,7 @@
+// Job script: run.
+static class RunJob
+{
+	public static void Run()
+	{
+	}
+}

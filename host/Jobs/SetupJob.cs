@@ -1,0 +1,7 @@
+// Job script: setup.
+static class SetupJob
+{
+	public static void Run()
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Job script: survey.
+static class SurveyJob
+{
+	public static void Run()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+public enum HighlightType
+{
+	Off = 0,
+	Normal,
+	Hover,
+	InteractTarget,
+	Error
+}

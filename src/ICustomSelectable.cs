@@ -1,0 +1,6 @@
+/// <summary>
+/// A selectable that handles its selection itself, without sidebar data.
+/// </summary>
+public interface ICustomSelectable : ISelectable
+{
+}

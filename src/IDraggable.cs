@@ -1,0 +1,8 @@
+public interface IDraggable
+{
+	void OnDragStart();
+
+	void OnDragHold();
+
+	void OnDragRelease();
+}

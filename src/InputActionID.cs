@@ -1,0 +1,7 @@
+public enum InputActionID
+{
+	ToggleDebug,
+	Zoom,
+	RemoveItem,
+	CameraRotate
+}

@@ -1,0 +1,5 @@
+public enum InputCategoryID
+{
+	Development,
+	CoreGameplay
+}

@@ -1,0 +1,7 @@
+public enum ProcessorAnimStage
+{
+	Off = 0,
+	EaseIn,
+	On,
+	EaseOut
+}

@@ -1,0 +1,20 @@
+// Stand-in for UnityEngine's RaycastHit (Unity's API, plain .NET implementation).
+namespace UnityEngine
+{
+	/// <summary>What a physics ray hit. The physics stand-in fills in the collider.</summary>
+	public struct RaycastHit
+	{
+		public Vector3 point { get; set; }
+
+		public Vector3 normal { get; set; }
+
+		public float distance { get; set; }
+
+		public Collider collider { get; internal set; }
+
+		public Transform transform
+		{
+			get { return collider != null ? collider.transform : null; }
+		}
+	}
+}

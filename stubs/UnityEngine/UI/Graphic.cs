@@ -1,0 +1,34 @@
+// Stand-in for UnityEngine.UI's Graphic and MaskableGraphic (Unity's API, plain .NET implementation; values kept, never drawn).
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	[RequireComponent(typeof(RectTransform))]
+	[RequireComponent(typeof(CanvasRenderer))]
+	public abstract class Graphic : UIBehaviour
+	{
+		[SerializeField] private Color m_Color = Color.white;
+		[SerializeField] private bool m_RaycastTarget = true;
+
+		public virtual Color color
+		{
+			get { return m_Color; }
+			set { m_Color = value; }
+		}
+
+		public virtual bool raycastTarget
+		{
+			get { return m_RaycastTarget; }
+			set { m_RaycastTarget = value; }
+		}
+
+		public RectTransform rectTransform
+		{
+			get { return transform as RectTransform; }
+		}
+	}
+
+	public abstract class MaskableGraphic : Graphic
+	{
+	}
+}
