@@ -44,6 +44,10 @@ static class UiPrefab
 		Wire.Set(selector, "exitButton", PopupCanvasPrefab.TextButton("ExitButton", selector.transform));
 		Wire.Set(ui, "sectionSelector", selector);
 
+		LevelSelectUi.Add(ui.transform.Find("LevelSelect"));
+		PrinterSelectUi.Add(ui.transform.Find("PrinterSelect"));
+		DebugUi.Add(ui);
+
 		Wire.BlankAll(ui.gameObject);
 		return ui.gameObject;
 	}

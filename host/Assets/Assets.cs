@@ -10,6 +10,11 @@ static class Assets
 	public static void Register()
 	{
 		RegisterSections();
+		ResourceAssets.Register();
+		ShipComponentAssets.Register();
+		MachineAssets.Register();
+		LevelAssets.Register();
+		EffectAssets.Register();
 
 		AudioMixer mixer = new AudioMixer("AudioMixerMain");
 		mixer.AddGroup("Master");
