@@ -12,8 +12,11 @@ static class Game
 {
 	public static bool Started { get; private set; }
 
-	/// <summary>Starts the player on the first scene, once; writeSave prepares the save a job run alone needs.</summary>
-	public static void Start(Action writeSave = null)
+	/// <summary>
+	/// Starts the player, once: on the first scene, or on the given scene as when a scene is opened
+	/// on its own; writeSave prepares the save a job run alone needs.
+	/// </summary>
+	public static void Start(Action writeSave = null, string firstScene = null)
 	{
 		if (Started)
 			return;
@@ -23,7 +26,7 @@ static class Game
 			ALTALIA.Save.GameSave.Save();
 		}
 		Started = true;
-		Player.Start();
+		Player.Start(firstScene);
 	}
 
 	public static void Until(Func<bool> condition, string what, float seconds = 120f)

@@ -7,4 +7,9 @@ static class RobotPrefab
 	{
 		return null;
 	}
+
+	/// <summary>The robot's menu (MemoMenu) in the in-game UI prefab.</summary>
+	public static void AddMenu(InGameUI ui)
+	{
+	}
 }

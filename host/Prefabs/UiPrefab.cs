@@ -47,6 +47,7 @@ static class UiPrefab
 		LevelSelectUi.Add(ui.transform.Find("LevelSelect"));
 		PrinterSelectUi.Add(ui.transform.Find("PrinterSelect"));
 		DebugUi.Add(ui);
+		RobotPrefab.AddMenu(ui);
 
 		Wire.BlankAll(ui.gameObject);
 		return ui.gameObject;
