@@ -25,3 +25,28 @@ public class StartJobTests
 		Assert.Contains("[host] current section: Section_Bridge", run.Output);
 	}
 }
+
+public class SceneLoaderTests
+{
+	[Fact]
+	public void LoadingScreenLoadsTheTargetAndRefusesASecondLoad()
+	{
+		UnityStandIn.Player.Reset();
+		UnityStandIn.Player.RegisterScene("Origin", scene => { });
+		UnityStandIn.Player.RegisterScene("LoadingScreen", LoadingScreenScene.Build);
+		UnityStandIn.Player.RegisterScene("Target", scene => { });
+		UnityStandIn.Player.Start("Origin");
+		System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
+		UnityEngine.Application.logMessageReceived += (message, stack, type) => log.Add(message);
+
+		SceneLoader.LoadScene("Target");
+		SceneLoader.LoadScene("Target");
+		Assert.Contains("[SceneLoader] Already loading a scene.", log);
+
+		Assert.True(UnityStandIn.Player.RunUntil(() => !SceneLoader.IsLoading, 10f));
+		Assert.True(UnityEngine.SceneManagement.SceneManager.GetSceneByName("Target").isLoaded);
+		Assert.False(UnityEngine.SceneManagement.SceneManager.GetSceneByName("LoadingScreen").isLoaded);
+		Assert.Contains("[SceneManager] LoadScene LoadingScreen (Single)", log);
+		Assert.Contains(log, line => line.StartsWith("================================= SCENE LOAD END") && line.EndsWith(": Target ======================================"));
+	}
+}

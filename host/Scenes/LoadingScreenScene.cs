@@ -1,11 +1,11 @@
-// The loading screen scene (stand-in for the scene file): AsyncLoader with a progress animator.
+// The loading screen scene (stand-in for the scene file): the AsyncLoader that loads the scene
+// SceneLoader asked for.
 using UnityEngine.SceneManagement;
 
 static class LoadingScreenScene
 {
 	public static void Build(Scene scene)
 	{
-		AsyncLoader loader = Wire.Make<AsyncLoader>("AsyncLoader");
-		loader.animators.Add(Wire.Make<SceneLoadAnimator>("ProgressBar", loader.transform));
+		Wire.Make<AsyncLoader>("AsyncLoader");
 	}
 }

@@ -74,8 +74,12 @@ namespace UnityStandIn
 
 		static void RunInitializeMethods(RuntimeInitializeLoadType when)
 		{
+			string engine = typeof(Player).Assembly.GetName().Name;
 			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
 			{
+				// Only script assemblies (those built against the engine) are searched, as in Unity.
+				if (!assembly.GetReferencedAssemblies().Any(a => a.Name == engine))
+					continue;
 				Type[] types;
 				try
 				{
