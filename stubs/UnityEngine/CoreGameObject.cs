@@ -209,6 +209,12 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>The object itself is always searched, whatever includeInactive says (Unity's documented behaviour).</summary>
+		IEnumerable<GameObject> SearchedForComponentInChildren(bool includeInactive)
+		{
+			return includeInactive || activeInHierarchy ? SelfAndDescendants(includeInactive) : new[] { this };
+		}
+
 		public T GetComponentInChildren<T>()
 		{
 			return GetComponentInChildren<T>(false);
@@ -216,12 +222,12 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
-			return SelfAndDescendants(includeInactive).SelectMany(go => go.Live(typeof(T))).OfType<T>().FirstOrDefault();
+			return SearchedForComponentInChildren(includeInactive).SelectMany(go => go.Live(typeof(T))).OfType<T>().FirstOrDefault();
 		}
 
 		public Component GetComponentInChildren(Type type, bool includeInactive = false)
 		{
-			return SelfAndDescendants(includeInactive).SelectMany(go => go.Live(type)).FirstOrDefault();
+			return SearchedForComponentInChildren(includeInactive).SelectMany(go => go.Live(type)).FirstOrDefault();
 		}
 
 		public T[] GetComponentsInChildren<T>()
