@@ -28,6 +28,7 @@ static class Assets
 
 		Player.RegisterResource("VolumeProfiles/SectionSwitchVolumeProfile01", ScriptableObject.CreateInstance<VolumeProfile>());
 		Player.RegisterResource(PopupCanvas.PATH, PopupCanvasPrefab.Build());
+		Player.RegisterResource("Prefabs/UI/AttentionDrawerCanvas", AttentionDrawerPrefab.Build());
 	}
 
 	static void RegisterSections()

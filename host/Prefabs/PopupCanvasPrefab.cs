@@ -21,12 +21,15 @@ static class PopupCanvasPrefab
 			Button resourceButton = TextButton("ResourceButton", selector.transform);
 			Wire.Make<Image>("ResourceIcon", resourceButton.transform);
 			Wire.Set(selector, "buttonPrefab", resourceButton);
+			Wire.Set(selector, "tagPrefab", Wire.Make<TagIcon>("TagIcon", Wire.Go("Tags", selector.transform).transform));
+			Wire.Set(selector, "selectButton", TextButton("SelectButton", selector.transform));
 			canvas.resourceSelector = selector;
 
 			canvas.buildSuccess = Wire.Make<PopupBuildSuccess>("PopupBuildSuccess", canvas.transform);
 
 			PopupLanguage language = Wire.Make<PopupLanguage>("PopupLanguage", canvas.transform);
-			Button languageButton = TextButton("LanguageButton", language.transform);
+			// The label is the button's own graphic: the popup reads it while the clone is still inactive.
+			Button languageButton = Wire.Make<Text>("LanguageButton", language.transform).gameObject.AddComponent<Button>();
 			Wire.Go("Selection", languageButton.transform);
 			Wire.Set(language, "languageButtonPrefab", languageButton);
 			canvas.languageSelector = language;
@@ -38,7 +41,7 @@ static class PopupCanvasPrefab
 	/// <summary>A button with a text label child.</summary>
 	public static Button TextButton(string name, Transform parent)
 	{
-		Button button = Wire.Make<Button>(name, parent);
+		Button button = Wire.Make<RectTransform>(name, parent).gameObject.AddComponent<Button>();
 		Wire.Make<Text>("Text", button.transform);
 		return button;
 	}

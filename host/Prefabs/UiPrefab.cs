@@ -23,7 +23,9 @@ static class UiPrefab
 			Wire.Go(group.ToString(), ui.transform);
 		Transform main = ui.transform.Find("GameMain");
 		ui.levelSelectButton = PopupCanvasPrefab.TextButton("LevelSelectButton", main);
+		Wire.Make<Image>("Icon", ui.levelSelectButton.transform);
 		ui.sectionButton = PopupCanvasPrefab.TextButton("SectionButton", main);
+		Wire.Make<Image>("Icon", ui.sectionButton.transform);
 		ui.aiButton = PopupCanvasPrefab.TextButton("AIButton", main);
 		ui.exitButton = PopupCanvasPrefab.TextButton("ExitButton", main);
 
