@@ -15,6 +15,12 @@ public class TopBarAILogButton : MonoBehaviour
     {
         this.GetComponent<Button>().onClick.AddListener(this.ToggleWindow);
         this.previewWindow.gameObject.SetActive(false);
+        AILog.onMessageAdded += this.OnMessageAdded;
+    }
+
+    private void OnDestroy()
+    {
+        AILog.onMessageAdded -= this.OnMessageAdded;
     }
 
     /// <summary>

@@ -27,6 +27,7 @@ static class Scenes
 		Add("Intro02", Intro02Scene.Build);
 		Add("IntroMemo", IntroMemoScene.Build);
 		Add("ZalbetorBeforeSurveyScreen", ZalbetorScene.Build);
+		Add(DebugToolsScene.Name, DebugToolsScene.Build);
 		Add(SectionScenes.Bridge, SectionBridgeScene.Build);
 		Add(SectionScenes.Cargo, SectionCargoScene.Build);
 		Add(SectionScenes.Printer, SectionPrinterScene.Build);

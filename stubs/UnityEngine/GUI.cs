@@ -22,7 +22,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Automatic-layout IMGUI: layout calls do nothing; Button returns true when the host pressed its label.</summary>
+	/// <summary>Automatic-layout IMGUI: layout calls do nothing; Button returns true when the host pressed its label; Label is recorded for the host.</summary>
 	public class GUILayout
 	{
 		public static bool Button(string text, params GUILayoutOption[] options)
@@ -32,6 +32,7 @@ namespace UnityEngine
 
 		public static void Label(string text, params GUILayoutOption[] options)
 		{
+			UnityStandIn.HostInput.RecordLabel(text);
 		}
 
 		public static void Space(float pixels)

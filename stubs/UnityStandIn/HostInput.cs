@@ -14,6 +14,10 @@ namespace UnityStandIn
 	public static class HostInput
 	{
 		private static readonly List<string> s_PressedLabels = new List<string>();
+		private static readonly List<string> s_DrawnLabels = new List<string>();
+
+		/// <summary>The IMGUI labels (GUILayout.Label) drawn during the last frame, in drawing order.</summary>
+		public static IReadOnlyList<string> LabelsDrawn { get; private set; } = new string[0];
 
 		public static void SetScreenSize(int width, int height)
 		{
@@ -107,6 +111,8 @@ namespace UnityStandIn
 			Input.s_KeysUp.Clear();
 			Input.s_Touches.Clear();
 			s_PressedLabels.Clear();
+			LabelsDrawn = s_DrawnLabels.ToArray();
+			s_DrawnLabels.Clear();
 		}
 
 		/// <summary>Back to no input, the default screen size and a visible cursor (for an engine reset between tests).</summary>
@@ -123,6 +129,11 @@ namespace UnityStandIn
 			Screen.SetSize(Screen.DefaultWidth, Screen.DefaultHeight);
 			Cursor.Reset();
 			GUI.Reset();
+		}
+
+		internal static void RecordLabel(string text)
+		{
+			s_DrawnLabels.Add(text);
 		}
 
 		/// <summary>Consumes one press of this label, if the host made one for this frame.</summary>

@@ -136,10 +136,12 @@ namespace UnityEngine.AI
 				m_Velocity = Vector3.zero;
 				return;
 			}
-			// Stops at stoppingDistance short of the destination, never overshooting it.
-			float step = Math.Min(m_Speed * deltaTime, distance - m_StoppingDistance);
+			// Moves on until it is within stoppingDistance (as Unity's agent, which comes to rest
+			// inside that radius, so remainingDistance <= stoppingDistance holds on arrival), never
+			// past the destination.
+			float step = Math.Min(m_Speed * deltaTime, distance);
 			Vector3 direction = toTarget / distance;
-			transform.position = position + direction * step;
+			transform.position = step >= distance ? m_Destination : position + direction * step;
 			m_Velocity = direction * (step / deltaTime);
 
 			if (m_UpdateRotation)
