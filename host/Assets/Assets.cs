@@ -9,6 +9,12 @@ static class Assets
 {
 	public static void Register()
 	{
+		// The project's layers (its tag manager settings) beyond Unity's built-in ones.
+		LayerMask.SetLayerName(8, "Highlight");
+		LayerMask.SetLayerName(9, "HighlightError");
+		LayerMask.SetLayerName(10, "HighlightHover");
+		LayerMask.SetLayerName(11, "HighlightInteractTarget");
+
 		RegisterSections();
 		ResourceAssets.Register();
 		ShipComponentAssets.Register();
