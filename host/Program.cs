@@ -48,23 +48,25 @@ static class Program
 		Assets.Register();
 		Scenes.Register();
 
-		if (job == null)
+		var toRun = job == null ? jobs : jobs.Where(j => j.name == job).ToArray();
+		if (toRun.Length == 0)
 		{
-			foreach (var entry in jobs)
+			Console.WriteLine("[host] unknown job: " + job + ". Jobs: " + string.Join(", ", jobs.Select(j => j.name)));
+			return 2;
+		}
+		foreach (var entry in toRun)
+		{
+			Console.WriteLine("[host] job: " + entry.name);
+			try
 			{
-				Console.WriteLine("[host] job: " + entry.name);
 				entry.run();
 			}
-		}
-		else
-		{
-			var entry = jobs.FirstOrDefault(j => j.name == job);
-			if (entry.run == null)
+			catch (Exception e)
 			{
-				Console.WriteLine("[host] unknown job: " + job + ". Jobs: " + string.Join(", ", jobs.Select(j => j.name)));
-				return 2;
+				Console.WriteLine("[host] job " + entry.name + " failed: " + e);
+				Player.Quit();
+				return 1;
 			}
-			entry.run();
 		}
 		Player.Quit();
 		return 0;
