@@ -93,7 +93,7 @@ public class ProcessorBioLeacher : Processor<BioLeacherBlueprint>
                 {
                     metalParticleData.AddResource(content.resource, content.amount);
                     // pulse metal = 1 energy per resource
-                    energyUsed = content.amount;
+                    energyUsed += content.amount;
                     // Each metal resource waits 1 second per unit, e.g. 3 units means 3 seconds.
                     // Each non-metal resource waits a flat 2 seconds.
                     yield return new WaitForSeconds(1f * content.amount);
@@ -107,7 +107,6 @@ public class ProcessorBioLeacher : Processor<BioLeacherBlueprint>
 
             SetEffectsRunning(false);
 
-            // The charge is whatever energyUsed holds once the loop has finished.
             UseUpEnergy(GetEnergyCost());
             
             Destroy(conveyable.gameObject);

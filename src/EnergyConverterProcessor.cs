@@ -100,10 +100,7 @@ public class ProcessorEnergyConverter : Processor<EnergyConverterBlueprint>
 		// wait some time
 		yield return new WaitForSeconds(2f);
 
-		foreach (MaterialContent materialContent in conveyable.particleData.contents)
-        {
-			SolutionRunner.AddUnrecycledParticle(conveyable.particleData);
-        }
+		SolutionRunner.AddUnrecycledParticle(conveyable.particleData);
 
 		//Delete Particle
 		Destroy(conveyable.gameObject);

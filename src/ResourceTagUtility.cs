@@ -68,7 +68,7 @@ public static class ResourceTagUtility
     {
         // 1 is the fallback passed when the value isn't a float. The result is rounded to an
         // integer before the symbol is added.
-        return Mathf.RoundToInt(SelectedUnitConversion.GetTemperature(tag.GetValueAsFloat(1))).ToString() + " " + SelectedUnitConversion.GetDensitySymbol();
+        return Mathf.RoundToInt(tag.GetValueAsFloat(1)).ToString() + " " + SelectedUnitConversion.GetDensitySymbol();
     }
 
     private static string ParsePhase(Resource.ResourceTag tag)

@@ -35,6 +35,10 @@ public class AICoreTests
 		Assert.Contains("&lvl_unlock=3&lvl_finish=2", run.Output);
 		Assert.Contains("<beforeSurveySeen>true</beforeSurveySeen>", run.File("Save.txt"));
 		Assert.Contains("[host] reached: the Bridge after the questionnaire", run.Output);
+		Assert.Contains("[host] analytics event: LevelLoad level=Level01", run.Output);
+		Assert.Matches(@"\[host\] analytics event: LevelFirstSolve level=Level01 solveTime=\d+ energy=\d+ runTime=\d+ sol=c", run.Output);
+		Assert.Contains("[host] analytics event: FirstSolve_Level01 level=Level01", run.Output);
+		Assert.Contains("[host] analytics event: LevelSolutionAdjust level=Level01", run.Output);
 	}
 
 	[Fact]

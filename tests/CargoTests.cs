@@ -19,8 +19,8 @@ public class CargoTests
 		Assert.Contains("[host] level button 002 (Level02): open, not finished look", run.Output);
 		Assert.Contains("[host] level button 003 (Level03): locked, not finished look", run.Output);
 		Assert.Contains("[host] after picking Level01: info panel playable, record time 01:35, record energy 42", run.Output);
-		Assert.Contains("[host] after picking Level02: info panel not playable, machines missing: Grinder, Sieve", run.Output);
-		Assert.Contains("[host] after picking Level03 (locked, the click is refused): info panel not playable, machines missing: Grinder, Sieve", run.Output);
+		Assert.Contains("[host] after picking Level02: info panel not playable, machines missing: Grinder", run.Output);
+		Assert.Contains("[host] after picking Level03 (locked, the click is refused): info panel not playable, machines missing: Grinder", run.Output);
 		Assert.Contains("[host] after Exit: state SectionSelect", run.Output);
 		Assert.Contains("[Analytics] CustomEvent LevelLoad level=Level01", run.Output);
 		Assert.Contains("[host] extra object: ScrapPile(Clone)", run.Output);
@@ -74,10 +74,9 @@ public class CargoTests
 		Transform info = group.transform.Find("LevelSelector/InfoPanel");
 		buttons[1].onClick.Invoke();
 		Assert.False(info.Find("PlayableArea").gameObject.activeSelf);
-		Assert.Equal(2, info.GetComponentsInChildren<RequiredSolutionItemButton>().Length);
+		Assert.Single(info.GetComponentsInChildren<RequiredSolutionItemButton>());
 
 		ProcessorInventory.AddBuiltProcessor("Grinder");
-		ProcessorInventory.AddBuiltProcessor("Sieve");
 		buttons[1].onClick.Invoke();
 		Assert.True(info.Find("PlayableArea").gameObject.activeSelf);
 		Assert.Equal("???", info.Find("PlayableArea/RecordTime").GetComponent<Text>().text);

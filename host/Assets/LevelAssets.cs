@@ -1,8 +1,8 @@
 // The game's levels (ContainerContents, their origins and the LevelCollection), made in code
-// (stand-in for the asset files). Level01 is the start level: mixed scrap for the magnet, thermal
-// and eddy current, every machine allowed, two hint belts after the entry point, a scrap pile as
-// an extra object; it unlocks Level02, which needs a grinder and a sieve built first, and Level02
-// unlocks Level03.
+// (stand-in for the asset files). Level01 is the start level: mixed scrap for the magnet, thermal,
+// eddy current and sieve, every machine allowed, two hint belts after the entry point, a scrap pile
+// as an extra object; it unlocks Level02, which needs a grinder built first and holds a particle of
+// 18 units, and Level02 unlocks Level03.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -36,9 +36,9 @@ static class LevelAssets
 		level01.unlockedShipComponents = new[] { ShipComponentAssets.Get("ShipComponent_Antenna") };
 
 		ContainerContents level02 = Level("Level02", station, "level02_hint",
-			P("resource_sand", 12), P("resource_glass", 6), P("resource_sand", 4, "resource_glass", 2));
+			P("resource_sand", 12), P("resource_glass", 6), P("resource_sand", 12, "resource_glass", 6));
 		level02.minimumToCollect = Amounts("resource_sand", 10, "resource_glass", 6);
-		level02.requiredSolutionItems = new[] { MachineAssets.Info("Grinder").solutionItem, MachineAssets.Info("Sieve").solutionItem };
+		level02.requiredSolutionItems = new[] { MachineAssets.Info("Grinder").solutionItem };
 
 		ContainerContents level03 = Level("Level03", salvage, "level03_hint",
 			P("resource_iron", 3), P("resource_aluminium", 3), P("resource_iron", 1, "resource_aluminium", 2));

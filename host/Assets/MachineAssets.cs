@@ -35,7 +35,13 @@ static class MachineAssets
 			Outputs(magnet, "outputMetal", "outputNonMetal");
 			Wire.Set(magnet, "coilUVPanner", Animated<MagnetCoilAnimator>("Coil", magnet));
 		}, "resource_iron", 4, "resource_copper", 2);
-		Add<ProcessorSieve>("Sieve", "sieve", 's', true, sieve => Outputs(sieve, "outputSmall", "outputLarge"), "resource_iron", 3, "resource_plastic", 2);
+		Add<ProcessorSieve>("Sieve", "sieve", 's', true, sieve =>
+		{
+			Outputs(sieve, "outputSmall", "outputLarge");
+			// Two screens shaken in turn, a second each, each with its falling sand.
+			Wire.Set(sieve, "rotatingSieves", new[] { Animated<RotateTransformEase>("Screen0", sieve), Animated<RotateTransformEase>("Screen1", sieve) });
+			Wire.Set(sieve, "particles", new[] { Wire.Make<ParticleSystem>("Sand0", sieve.transform), Wire.Make<ParticleSystem>("Sand1", sieve.transform) });
+		}, "resource_iron", 3, "resource_plastic", 2);
 		Add<ProcessorThermal>("Thermal", "thermal", 't', true, thermal =>
 		{
 			Outputs(thermal, "outputMolten", "outputNotMolten");

@@ -74,7 +74,7 @@ static class BuildJob
 	/// Drags a machine from its build button to the tile: press on the button, move the mouse over
 	/// the tile with the button held, release. Returns the machine, or null when the drop was refused.
 	/// </summary>
-	static SolutionItem Drag(string id, int x, int y)
+	public static SolutionItem Drag(string id, int x, int y)
 	{
 		ShowBuildingPanel();
 		PlanningDragButton button = Game.Find<SidebarBuilding>().GetComponentsInChildren<PlanningDragButton>().First(b => b.name == "Button_" + id);
@@ -111,7 +111,7 @@ static class BuildJob
 			Game.ClickWorld(TileManager.use.GetTileByCoords(1, 1).worldCenterPosition);
 	}
 
-	static void Select(SolutionItem item)
+	public static void Select(SolutionItem item)
 	{
 		Game.ClickWorld(item.transform.position);
 		Game.Wait(0.5f);
@@ -119,14 +119,14 @@ static class BuildJob
 	}
 
 	/// <summary>Moves the shown panel's slider as the player drags it.</summary>
-	static void Tune(string slider, float value)
+	public static void Tune(string slider, float value)
 	{
 		SidebarMenu menu = Game.Find<SidebarMenu>();
 		menu.transform.Find(LevelSelectJob.ShownPanel() + "/" + slider).GetComponent<Slider>().value = value;
 		Player.Frame();
 	}
 
-	static void SetReceptor(SolutionItem receptor, string resourceID)
+	public static void SetReceptor(SolutionItem receptor, string resourceID)
 	{
 		Select(receptor);
 		Game.Click(Game.Find<SidebarReceptor>().transform.Find("ResourceButton").GetComponent<Button>());
@@ -139,7 +139,7 @@ static class BuildJob
 	}
 
 	/// <summary>A right click on the machine without moving: the RemoveItem input.</summary>
-	static void Remove(SolutionItem item)
+	public static void Remove(SolutionItem item)
 	{
 		HostInput.SetMousePosition(Camera.main.WorldToScreenPoint(item.transform.position));
 		Player.Frame();
@@ -179,7 +179,7 @@ static class BuildJob
 		Console.WriteLine("[host] after a right drag: camera facing " + camera.rotation.eulerAngles);
 	}
 
-	static string Tile(SolutionItem item)
+	public static string Tile(SolutionItem item)
 	{
 		GameTile tile = TileManager.use.GetTileForWorldPosition(item.transform.position);
 		return tile == null ? "none" : tile.x + "," + tile.y;

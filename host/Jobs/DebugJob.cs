@@ -79,7 +79,7 @@ static class DebugJob
 		Player.Frame();
 	}
 
-	static void PressTab()
+	public static void PressTab()
 	{
 		HostInput.PressKey(KeyCode.Tab);
 		Player.Frame();

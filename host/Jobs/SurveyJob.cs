@@ -1,7 +1,7 @@
 // Job script: surveys and analytics. The pre-game questionnaire screen (its popups, the survey
 // address opened in the browser, beforeSurveySeen saved, back to Internal_Main and the Bridge),
 // the after-game and SurveyMonkey addresses built from the save, and the analytics events
-// recorded in the session.
+// recorded in the session while a level is loaded and solved (by this job when alone).
 using System;
 using System.IO;
 using System.Linq;
@@ -9,6 +9,7 @@ using ALTALIA.Save;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using UnityStandIn;
 
 static class SurveyJob
@@ -50,24 +51,26 @@ static class SurveyJob
 	}
 
 	/// <summary>
-	/// A level loaded and solved: Level01 from the level list, the test level menu's handy test
-	/// solution (belts from the entry point to a receptor), run twice from the container's sidebar.
+	/// A level loaded and solved twice: Level01 from the level list with the test level menu's handy
+	/// test solution, run from the dispenser's sidebar; Accept after the first run, Retry after the second.
 	/// </summary>
 	static void SolveLevel01()
 	{
-		LevelSelectJob.EnterCargoBay("Level01");
-		HostInput.PressKey(KeyCode.Tab);
-		Player.Frame();
-		HostInput.ReleaseKey(KeyCode.Tab);
-		HostInput.PressGuiButton("Build handy test scene");
-		Player.Frame();
-		HostInput.PressGuiButton("Close menu");
-		Player.Frame();
 		for (int run = 0; run < 2; run++)
 		{
-			Game.ClickWorld(Game.Find<ContainerDispenser>().transform.position);
-			Game.Click(Game.Find<SidebarContainer>().GetComponentsInChildren<UnityEngine.UI.Button>(true).First(b => b.name == "ButtonRunSolution"));
-			Game.Until(() => Game.State == GameStateManager.GameStateType.SolutionTest && !SolutionRunner.SolutionRunning(), "the end of the run");
+			LevelSelectJob.EnterCargoBay("Level01");
+			DebugJob.PressTab();
+			HostInput.PressGuiButton("Build handy test scene");
+			Player.Frame();
+			HostInput.PressGuiButton("Close menu");
+			Player.Frame();
+			Game.ClickWorld(Game.Find<ContainerDispenser>().transform.position + Vector3.up);
+			Game.Click(Game.Find<SidebarContainer>().transform.Find("ButtonRunSolution").GetComponent<Button>());
+			SidebarTestResults results = Game.Find<SidebarTestResults>();
+			Button next = (Button)Wire.Get(results, run == 0 ? "buttonAccept" : "buttonRetry");
+			Game.Until(() => results.isActiveAndEnabled && next.gameObject.activeSelf, "the results of run " + (run + 1), 300f);
+			Game.Click(next);
+			LevelSelectJob.ConfirmPopups(() => Game.State == GameStateManager.GameStateType.LevelSelect || Game.State == GameStateManager.GameStateType.CargoBayMove, 30f);
 		}
 	}
 }

@@ -35,16 +35,36 @@ static class SidebarPanels
 		PopupCanvasPrefab.TextButton("ButtonStopSolution", container.transform);
 
 		SidebarTestResults results = Wire.Make<SidebarTestResults>("TestResults", sidebar);
-		ResourceRecoverGroup recoverGroup = Wire.Make<ResourceRecoverGroup>("RecycleIcon", Wire.Make<RectTransform>("Recycled", results.transform).transform);
+		Transform area = Wire.Make<RectTransform>("AreaResults", results.transform).transform;
+		Wire.Set(results, "areaResults", area);
+		ScrollRect recycled = Scroll("Recycled", area);
+		Wire.Set(results, "groupRecycled", recycled.transform);
+		Wire.Set(results, "recycledScrollWindow", recycled);
+		ResourceRecoverGroup recoverGroup = Wire.Make<ResourceRecoverGroup>("RecycleIcon", recycled.transform);
+		recoverGroup.canvasGroup = recoverGroup.gameObject.AddComponent<CanvasGroup>();
 		recoverGroup.recoverBar = Wire.Make<ResourceRecoverBar>("RecoverBar", recoverGroup.transform);
+		recoverGroup.recoverBar.requiredPoint = Wire.Make<Image>("RequiredPoint", recoverGroup.recoverBar.transform).rectTransform;
+		Wire.Set(recoverGroup.recoverBar, "scoreText", Wire.Make<Text>("ScoreText", recoverGroup.recoverBar.transform));
+		recoverGroup.storageCounter = Wire.Make<Text>("StorageCounter", recoverGroup.transform);
 		Wire.Set(results, "recycleIconPrefab", recoverGroup);
-		Wire.Set(results, "particleIconPrefab", ParticleIconTemplate("ParticleIcon", Wire.Make<RectTransform>("Unrecycled", results.transform).transform));
-		RectTransform error = Wire.Make<RectTransform>("ErrorMessage", Wire.Make<RectTransform>("Errors", results.transform).transform);
-		Wire.Make<TMPro.TextMeshProUGUI>("Text", error);
-		Wire.Set(results, "errorMessagePrefab", error);
+		ScrollRect unrecycled = Scroll("Unrecycled", area);
+		Wire.Set(results, "groupUnrecycled", unrecycled.transform);
+		Wire.Set(results, "particleIconPrefab", ParticleIconTemplate("ParticleIcon", unrecycled.transform));
+		Wire.Set(results, "timerText", Wire.Make<Text>("Time", area));
+		Wire.Set(results, "energyText", Wire.Make<Text>("Energy", area));
+		Wire.Set(results, "changeMarkerTime", Wire.Make<Image>("ChangeMarkerTime", area));
+		Wire.Set(results, "changeMarkerEnergy", Wire.Make<Image>("ChangeMarkerEnergy", area));
+		Transform errors = Wire.Make<RectTransform>("AreaErrors", results.transform).transform;
+		Wire.Set(results, "areaErrors", errors);
+		// The message's text is on the button itself: the panel is still hidden while it is filled.
+		TMPro.TextMeshProUGUI error = Wire.Make<TMPro.TextMeshProUGUI>("ErrorMessage", Wire.Make<RectTransform>("Errors", errors).transform);
+		error.gameObject.AddComponent<Button>();
+		Wire.Set(results, "errorMessagePrefab", error.transform);
 		Canvas worldError = Wire.Make<Canvas>("ErrorMessageWorld", results.transform);
 		Wire.Make<TMPro.TextMeshProUGUI>("Text", worldError.transform);
 		Wire.Set(results, "errorMessageWorldPrefab", worldError);
+		Wire.Set(results, "buttonAccept", PopupCanvasPrefab.TextButton("ButtonAccept", results.transform));
+		Wire.Set(results, "buttonRetry", PopupCanvasPrefab.TextButton("ButtonRetry", results.transform));
 
 		SidebarReceptor receptor = Wire.Make<SidebarReceptor>("Receptor", sidebar);
 		Wire.Set(receptor, "resourceButton", PopupCanvasPrefab.TextButton("ResourceButton", receptor.transform));
@@ -85,6 +105,11 @@ static class SidebarPanels
 		SidebarEvaporator evaporator = Wire.Make<SidebarEvaporator>("Evaporator", sidebar);
 		Wire.Set(evaporator, "temperatureSlider", Slider("TemperatureSlider", evaporator.transform, 0f, 500f, true));
 		Wire.Set(evaporator, "processorFlowVisualizerByTag", FlowByTag(evaporator.transform));
+	}
+
+	static ScrollRect Scroll(string name, Transform parent)
+	{
+		return Wire.Make<RectTransform>(name, parent).gameObject.AddComponent<ScrollRect>();
 	}
 
 	static Slider Slider(string name, Transform panel, float min, float max, bool wholeNumbers)

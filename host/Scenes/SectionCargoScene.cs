@@ -1,8 +1,9 @@
 // The cargo bay section scene (stand-in for the scene file): its switch handler and dependency
 // finder, the camera rail with its near and far points, selection, particle creator, the tile grid
 // on a floor collider with the fixed EntryPoint belt, the container dispenser beside it and the
-// container visualizer with its preview, door and main camera points. The bay sits 1000 units
-// along z, away from the other sections' objects.
+// container visualizer with its preview, door and main camera points, the bay light that flashes on
+// errors, the particle widget and the resource tooltip. The bay sits 1000 units along z, away from
+// the other sections' objects.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -52,8 +53,14 @@ static class SectionCargoScene
 		entry.transform.position = Bay;
 		Wire.Set(entry, "initializeSelf", true);
 
+		// The bay's light flashes red three times on a solution error.
+		LightAnimator light = Wire.Make<Light>("BayLight").gameObject.AddComponent<LightAnimator>();
+		light.flashIntensityCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+
 		ContainerDispenser dispenser = BuildDispenser();
 		ContainerVisualizer visualizer = BuildVisualizer(cameraPointMain);
+
+		BuildInspection();
 
 		SceneDependencyFinderCargo finder = Wire.Make<SceneDependencyFinderCargo>("SceneDependencyFinderCargo");
 		Wire.Set(finder, "particleCreator", particles);
@@ -110,6 +117,28 @@ static class SectionCargoScene
 	}
 
 	/// <summary>
+	/// The world widget over a clicked particle (its graphics root holding a ParticleIcon) and the
+	/// resource tooltip: icon, name, the tag template (icon and value text) and the pin button.
+	/// </summary>
+	static void BuildInspection()
+	{
+		ParticleWidget widget = Wire.Make<Canvas>("ParticleWidget").gameObject.AddComponent<ParticleWidget>();
+		RectTransform graphics = Wire.Make<RectTransform>("GraphicsRoot", widget.transform);
+		Wire.Set(widget, "graphicsRoot", graphics);
+		Wire.Set(widget, "icon", SidebarPanels.ParticleIconTemplate("ParticleIcon", graphics));
+
+		ResourceTooltip tooltip = Wire.Make<ResourceTooltip>("ResourceTooltip", Wire.Make<Canvas>("TooltipCanvas").transform);
+		Wire.Set(tooltip, "canvasRenderer", tooltip.gameObject.AddComponent<CanvasGroup>());
+		Wire.Set(tooltip, "resourceLabel", Wire.Make<Text>("Label", tooltip.transform));
+		TagIcon tag = Wire.Make<TagIcon>("TagIcon", Wire.Make<RectTransform>("Tags", tooltip.transform));
+		Wire.Set(tag, "text", Wire.Make<Text>("Value", tag.transform));
+		Wire.Set(tooltip, "resourceTagPrefab", tag);
+		Button pin = PopupCanvasPrefab.TextButton("PinButton", tooltip.transform);
+		pin.image = pin.gameObject.AddComponent<Image>();
+		Wire.Set(tooltip, "pinButton", pin.gameObject.AddComponent<ToggleSpriteButton>());
+	}
+
+	/// <summary>
 	/// The container preview 30 units beyond the bay: particle slots in a layout parent, the origin
 	/// logo and index display, the install canvas with its button, and the camera's preview, door
 	/// and main points.
@@ -118,9 +147,14 @@ static class SectionCargoScene
 	{
 		ContainerVisualizer visualizer = Wire.Make<ContainerVisualizer>("ContainerVisualizer");
 		visualizer.transform.position = Bay + new Vector3(0f, 0f, 30f);
+		// A world canvas at a hundredth scale: the layout group sets the slots a unit apart, centred.
 		Transform slots = Wire.Make<Canvas>("ParticleSlots", visualizer.transform).transform;
 		slots.localPosition = new Vector3(0f, 1f, 0f);
+		slots.localScale = Vector3.one * 0.01f;
 		RectTransform slotParent = Wire.Make<RectTransform>("Slots", slots);
+		HorizontalLayoutGroup layout = slotParent.gameObject.AddComponent<HorizontalLayoutGroup>();
+		layout.childAlignment = TextAnchor.MiddleCenter;
+		layout.spacing = 20f;
 		Wire.Set(visualizer, "particlePositionParent", slotParent);
 		Wire.Set(visualizer, "particlePositionPrefab", Wire.Make<RectTransform>("Slot", slotParent));
 		Wire.Set(visualizer, "particleParent", Wire.Go("Particles", visualizer.transform).transform);

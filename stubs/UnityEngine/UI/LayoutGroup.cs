@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.UI's layout components (LayoutGroup, HorizontalLayoutGroup, GridLayoutGroup, ContentSizeFitter), LayoutRebuilder and UnityEngine.TextAnchor (Unity's API, plain .NET implementation; settings kept, nothing is laid out).
+// Stand-in for UnityEngine.UI's layout components (LayoutGroup, HorizontalLayoutGroup, GridLayoutGroup, ContentSizeFitter), LayoutRebuilder and UnityEngine.TextAnchor (Unity's API, plain .NET implementation; settings kept; a rebuild lays out a horizontal group's
+// children, nothing else is laid out).
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
@@ -90,11 +91,35 @@ namespace UnityEngine.UI
 		}
 	}
 
-	/// <summary>Nothing is laid out or drawn, so a rebuild has no work: positions stay as they were set.</summary>
+	/// <summary>
+	/// A rebuild lays a horizontal group's active children side by side, each at its own width with
+	/// the group's spacing, placed in the group's rect by its child alignment; nothing else is laid
+	/// out, so other positions stay as they were set.
+	/// </summary>
 	public class LayoutRebuilder
 	{
 		public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
 		{
+			HorizontalLayoutGroup group = layoutRoot.GetComponent<HorizontalLayoutGroup>();
+			if (group == null)
+				return;
+			System.Collections.Generic.List<RectTransform> children = new System.Collections.Generic.List<RectTransform>();
+			foreach (Transform child in layoutRoot)
+			{
+				if (child.gameObject.activeSelf && child is RectTransform)
+					children.Add((RectTransform)child);
+			}
+			float width = -group.spacing;
+			foreach (RectTransform child in children)
+				width += child.rect.width + group.spacing;
+			int column = (int)group.childAlignment % 3;
+			Rect area = layoutRoot.rect;
+			float x = column == 0 ? area.xMin : column == 1 ? area.center.x - width / 2f : area.xMax - width;
+			foreach (RectTransform child in children)
+			{
+				child.localPosition = new Vector3(x + child.pivot.x * child.rect.width, child.localPosition.y, child.localPosition.z);
+				x += child.rect.width + group.spacing;
+			}
 		}
 	}
 }
