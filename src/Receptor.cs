@@ -262,6 +262,7 @@ public class Receptor : SolutionItem<ReceptorBlueprint>, IConveyor, IUISelectabl
 			}
 
 			SolutionRunner.ReportError("receptor_error_wrong", new [] {builder.ToString()}, this);
+			SpawnResourceWrongEffect(particleVisualizer.particleData, targetResource);
 
 			teleportRoutine = null;
 			// After a wrong delivery the glow keeps the teleport colour until ResetConveyor.
