@@ -414,9 +414,9 @@ public static class SolutionBuilder
 
 	public static IConveyor GetEntryPoint()
 	{
-		// Found by object name once and cached; if it is missing, the search is repeated on each
-		// call.
-		if(entryPoint == null)
+		// Found by object name once and cached; if it is missing, or was destroyed with its scene,
+		// the search is repeated on each call.
+		if(entryPoint as UnityEngine.Object == null)
 		{
 			GameObject entryPointObject = GameObject.Find("EntryPoint");
 			if(entryPointObject != null)
