@@ -108,9 +108,6 @@ namespace UnityEngine
 		public static event LogCallback logMessageReceivedThreaded;
 		public static event Action quitting;
 
-		/// <summary>Addresses given to OpenURL, in order.</summary>
-		public static readonly System.Collections.Generic.List<string> openedURLs = new System.Collections.Generic.List<string>();
-
 		public static string persistentDataPath { get { return persistentDataPathValue; } }
 		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
 		public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
@@ -135,7 +132,6 @@ namespace UnityEngine
 
 		public static void OpenURL(string url)
 		{
-			openedURLs.Add(url);
 			Console.WriteLine("[Application] OpenURL " + url);
 		}
 
