@@ -35,6 +35,7 @@ public class RunTests
 		Assert.Contains("[host] receptor on tile 6,9 collects resource_iron", job.Output);
 		Assert.Matches(@"\[host\] error listed: Wrong resources delivered to a receptor: .*3 Copper", job.Output);
 		Assert.Contains("[host] error label over Receptor 6,9, highlight Error", job.Output);
+		Assert.Contains("[host] wrong-resource effect: 3", job.Output);
 		Assert.Matches(@"\[host\] bay light: color RGBA\(1\.000, 0\.\d+, 0\.\d+, 1\.000\), .*; accept offered False", job.Output);
 		Assert.Contains("[host] after Retry: state CargoBayMove, panel none, receptor highlight Off", job.Output);
 	}

@@ -181,6 +181,8 @@ static class RunJob
 			Console.WriteLine("[host] error label over " + item.name.Replace("(Clone)", "") + " " + BuildJob.Tile(item) + ", highlight "
 				+ Wire.Get(item.GetComponent<SelectHighlighter>(), "currentHighlight"));
 		}
+		foreach (ResourceWrongEffect effect in UnityEngine.Object.FindObjectsOfType<ResourceWrongEffect>())
+			Console.WriteLine("[host] wrong-resource effect: " + string.Join(", ", effect.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text)));
 		Light light = Game.Find<LightAnimator>().GetComponent<Light>();
 		Console.WriteLine("[host] bay light: color " + light.color + ", intensity " + light.intensity + "; accept offered " + ResultsButton("buttonAccept").gameObject.activeSelf);
 		Game.Wait(2f);
