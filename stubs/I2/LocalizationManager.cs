@@ -30,24 +30,6 @@ namespace I2.Loc
 		private static Dictionary<string, string[]> terms = new Dictionary<string, string[]>(StringComparer.Ordinal);
 		private static int currentLanguageIndex = -1;
 
-		public static string CurrentLanguage
-		{
-			get
-			{
-				Initialize();
-				return currentLanguageIndex < 0 ? string.Empty : languages[currentLanguageIndex].name;
-			}
-			set
-			{
-				Initialize();
-				int index = FindLanguageByName(value);
-				if (index >= 0)
-				{
-					SetCurrentLanguageIndex(index);
-				}
-			}
-		}
-
 		public static string CurrentLanguageCode
 		{
 			get
@@ -153,13 +135,6 @@ namespace I2.Loc
 				index = FindLanguageByCode(Code, false);
 			}
 			return index < 0 ? null : languages[index].name;
-		}
-
-		public static string GetLanguageCode(string Language)
-		{
-			Initialize();
-			int index = FindLanguageByName(Language);
-			return index < 0 ? string.Empty : languages[index].code;
 		}
 
 		/// <summary>

@@ -81,8 +81,6 @@ namespace UnityEngine
 		float stateStartTime;
 
 		public float speed { get; set; } = 1f;
-		public bool applyRootMotion { get; set; }
-		public bool keepAnimatorStateOnDisable { get; set; }
 
 		public RuntimeAnimatorController runtimeAnimatorController
 		{
@@ -100,11 +98,6 @@ namespace UnityEngine
 				layerWeights.Clear();
 				currentState = null;
 			}
-		}
-
-		public bool isInitialized
-		{
-			get { return controller != null; }
 		}
 
 		/// <summary>The CRC-32 of the name, as Unity computes it.</summary>
@@ -239,14 +232,6 @@ namespace UnityEngine
 			layerWeights[layerIndex] = weight;
 		}
 
-		public float GetLayerWeight(int layerIndex)
-		{
-			float weight;
-			if (layerWeights.TryGetValue(layerIndex, out weight))
-				return weight;
-			return layerIndex == 0 ? 1f : 0f;
-		}
-
 		public void Play(string stateName)
 		{
 			EnterState(stateName);
@@ -292,11 +277,6 @@ namespace UnityEngine
 			EnterState(NameOfHash(stateHashName));
 		}
 
-		public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration)
-		{
-			EnterState(stateName);
-		}
-
 		void EnterState(string stateName)
 		{
 			currentState = stateName;
@@ -312,13 +292,5 @@ namespace UnityEngine
 			return info;
 		}
 
-		public void Rebind()
-		{
-			floats.Clear();
-			integers.Clear();
-			bools.Clear();
-			triggers.Clear();
-			currentState = null;
-		}
 	}
 }

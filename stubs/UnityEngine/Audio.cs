@@ -76,13 +76,9 @@ namespace UnityEngine
 		public bool bypassEffects { get; set; }
 		public bool bypassListenerEffects { get; set; }
 		public bool bypassReverbZones { get; set; }
-		public float dopplerLevel { get; set; } = 1f;
 		public float spread { get; set; }
 		public float minDistance { get; set; } = 1f;
 		public float maxDistance { get; set; } = 500f;
-		public AudioRolloffMode rolloffMode { get; set; }
-		public bool ignoreListenerPause { get; set; }
-		public bool ignoreListenerVolume { get; set; }
 		public AudioMixerGroup outputAudioMixerGroup { get; set; }
 
 		public bool isPlaying
@@ -95,12 +91,6 @@ namespace UnityEngine
 		{
 			get { return position; }
 			set { position = value < 0f ? 0f : value; }
-		}
-
-		public int timeSamples
-		{
-			get { return clip != null ? (int)(position * clip.frequency) : 0; }
-			set { position = clip != null && clip.frequency > 0 ? (float)value / clip.frequency : 0f; }
 		}
 
 		public void Play()
@@ -141,11 +131,6 @@ namespace UnityEngine
 		{
 			if (playing)
 				paused = true;
-		}
-
-		public void UnPause()
-		{
-			paused = false;
 		}
 
 		public void PlayOneShot(AudioClip clip)

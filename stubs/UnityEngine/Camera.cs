@@ -1,16 +1,8 @@
-// Stand-in for UnityEngine's Camera and CameraClearFlags (Unity's API, plain .NET implementation).
+// Stand-in for UnityEngine's Camera (Unity's API, plain .NET implementation).
 using System;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags
-	{
-		Skybox = 1,
-		SolidColor = 2,
-		Depth = 3,
-		Nothing = 4
-	}
-
 	/// <summary>
 	/// A camera that renders nothing but projects: it looks down its transform's forward (+z) with
 	/// y up, over the whole screen (Screen.width by Screen.height pixels, origin bottom left).
@@ -24,8 +16,6 @@ namespace UnityEngine
 		private float m_FarClipPlane = 1000f;
 		private float m_Aspect = -1f;
 		private int m_CullingMask = -1;
-		private CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
-		private Color m_BackgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
 		private float m_Depth;
 
 		/// <summary>The first enabled camera on an active GameObject tagged "MainCamera", or null.</summary>
@@ -101,27 +91,10 @@ namespace UnityEngine
 			set { m_CullingMask = value; }
 		}
 
-		public CameraClearFlags clearFlags
-		{
-			get { return m_ClearFlags; }
-			set { m_ClearFlags = value; }
-		}
-
-		public Color backgroundColor
-		{
-			get { return m_BackgroundColor; }
-			set { m_BackgroundColor = value; }
-		}
-
 		public float depth
 		{
 			get { return m_Depth; }
 			set { m_Depth = value; }
-		}
-
-		public void ResetAspect()
-		{
-			m_Aspect = -1f;
 		}
 
 		/// <summary>
@@ -168,23 +141,6 @@ namespace UnityEngine
 				ndcY = local.y / (z * halfHeight);
 			}
 			return new Vector3((ndcX + 1f) * 0.5f * pixelWidth, (ndcY + 1f) * 0.5f * pixelHeight, depthAlongForward);
-		}
-
-		/// <summary>The world point at pixel (x, y) and distance z along the camera's forward.</summary>
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			Vector2 ndc = PixelToNormalized(position);
-			Vector3 local;
-			if (m_Orthographic)
-			{
-				local = new Vector3(ndc.x * m_OrthographicSize * aspect, ndc.y * m_OrthographicSize, position.z);
-			}
-			else
-			{
-				float halfHeight = HalfHeightAtUnitDepth();
-				local = new Vector3(ndc.x * halfHeight * aspect * position.z, ndc.y * halfHeight * position.z, position.z);
-			}
-			return transform.position + transform.rotation * local;
 		}
 
 		private float HalfHeightAtUnitDepth()

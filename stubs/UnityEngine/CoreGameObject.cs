@@ -325,11 +325,6 @@ namespace UnityEngine
 			return FindGameObjectsWithTag(tag).FirstOrDefault();
 		}
 
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			return FindWithTag(tag);
-		}
-
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return Object.live.OfType<GameObject>().Where(go => go.tag == tag && go.activeInHierarchy && go.scene.isLoaded).ToArray();

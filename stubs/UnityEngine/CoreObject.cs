@@ -19,8 +19,6 @@ namespace UnityEngine
 		string objectName = "";
 		internal bool destroyed;
 
-		public HideFlags hideFlags { get; set; }
-
 		public Object()
 		{
 			instanceId = nextInstanceId++;

@@ -94,16 +94,6 @@ namespace UnityEngine
 			return FindObjectsOfTypeAll(typeof(T)).Cast<T>().ToArray();
 		}
 
-		public static void UnloadAsset(Object assetToUnload)
-		{
-		}
-
-		public static AsyncOperation UnloadUnusedAssets()
-		{
-			AsyncOperation operation = new AsyncOperation();
-			operation.Complete();
-			return operation;
-		}
 	}
 
 	public class ScriptableObject : Object

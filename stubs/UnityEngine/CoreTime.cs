@@ -17,8 +17,6 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeSinceLevelLoad { get; private set; }
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float smoothDeltaTime { get { return deltaTime; } }
 
 		public static float timeScale
 		{
@@ -69,8 +67,6 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Write(LogType.Error, message == null ? "Null" : message.ToString(), Environment.StackTrace); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-		public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
 		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 		public static void LogException(Exception exception)
 		{
@@ -110,17 +106,9 @@ namespace UnityEngine
 
 		public static string persistentDataPath { get { return persistentDataPathValue; } }
 		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
-		public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return false; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static string version { get; set; } = "1.0";
-		public static string productName { get; set; } = "Game";
-		public static string companyName { get; set; } = "Company";
-		public static string unityVersion { get { return "2019.4"; } }
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 
 		internal static void RaiseLog(string message, string stackTrace, LogType type)
 		{

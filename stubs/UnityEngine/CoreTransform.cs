@@ -94,12 +94,6 @@ namespace UnityEngine
 			set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
 		}
 
-		public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
-		{
-			this.position = position;
-			this.rotation = rotation;
-		}
-
 		public Vector3 TransformPoint(Vector3 point)
 		{
 			return position + rotation * Vector3.Scale(lossyScale, point);
@@ -120,16 +114,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 direction)
 		{
 			return rotation * direction;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 direction)
-		{
-			return Quaternion.Inverse(rotation) * direction;
-		}
-
-		public Vector3 TransformVector(Vector3 vector)
-		{
-			return rotation * Vector3.Scale(lossyScale, vector);
 		}
 
 		public void Translate(Vector3 translation)
@@ -182,13 +166,6 @@ namespace UnityEngine
 				localRotation = localRotationValue * Quaternion.AngleAxis(angle, axis);
 			else
 				rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion rotationBy = Quaternion.AngleAxis(angle, axis);
-			position = point + rotationBy * (position - point);
-			rotation = rotationBy * rotation;
 		}
 
 		public void LookAt(Transform target)
@@ -296,43 +273,12 @@ namespace UnityEngine
 			return current;
 		}
 
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; (object)t != null; t = t.parentValue)
-			{
-				if (t == parent)
-					return true;
-			}
-			return false;
-		}
-
-		public int GetSiblingIndex()
-		{
-			return (object)parentValue == null ? 0 : parentValue.children.IndexOf(this);
-		}
-
 		public void SetSiblingIndex(int index)
 		{
 			if ((object)parentValue == null)
 				return;
 			parentValue.children.Remove(this);
 			parentValue.children.Insert(Mathf.Clamp(index, 0, parentValue.children.Count), this);
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
-		}
-
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in children.ToArray())
-				child.SetParent(null, true);
 		}
 
 		public IEnumerator GetEnumerator()

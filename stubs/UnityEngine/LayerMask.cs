@@ -33,16 +33,6 @@ namespace UnityEngine
 			layerNames[layer] = layerName ?? "";
 		}
 
-		/// <summary>The layer's name, or an empty string for an unnamed or invalid layer.</summary>
-		public static string LayerToName(int layer)
-		{
-			if (layer < 0 || layer >= layerNames.Length)
-			{
-				return "";
-			}
-			return layerNames[layer];
-		}
-
 		/// <summary>The layer index, or -1 when no layer has that name.</summary>
 		public static int NameToLayer(string layerName)
 		{

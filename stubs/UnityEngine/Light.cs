@@ -22,10 +22,6 @@ namespace UnityEngine
 		public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
 		public float intensity { get; set; } = 1f;
 		public float range { get; set; } = 10f;
-		public float spotAngle { get; set; } = 30f;
-		public float bounceIntensity { get; set; } = 1f;
-		public LightShadows shadows { get; set; }
-		public float shadowStrength { get; set; } = 1f;
 		public int cullingMask { get; set; } = -1;
 	}
 

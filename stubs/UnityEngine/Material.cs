@@ -52,10 +52,6 @@ namespace UnityEngine
 			return "#" + id;
 		}
 
-		public bool isSupported
-		{
-			get { return true; }
-		}
 	}
 
 	/// <summary>
@@ -309,18 +305,6 @@ namespace UnityEngine
 			set { SetTextureOffset(mainTextureId, value); }
 		}
 
-		public Vector2 mainTextureScale
-		{
-			get { return GetTextureScale(mainTextureId); }
-			set { SetTextureScale(mainTextureId, value); }
-		}
-
-		public string[] shaderKeywords
-		{
-			get { return keywords.ToArray(); }
-			set { keywords = new List<string>(value ?? new string[0]); }
-		}
-
 		public bool HasProperty(string name)
 		{
 			return HasProperty(Shader.PropertyToID(name));
@@ -341,11 +325,6 @@ namespace UnityEngine
 		public void DisableKeyword(string keyword)
 		{
 			keywords.Remove(keyword);
-		}
-
-		public bool IsKeywordEnabled(string keyword)
-		{
-			return keywords.Contains(keyword);
 		}
 
 		public void SetFloat(string name, float value)

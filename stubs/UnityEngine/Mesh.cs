@@ -14,11 +14,6 @@ namespace UnityEngine
 		/// <summary>The box around the mesh in its own space; set it to give a placeholder mesh a size.</summary>
 		public Bounds bounds { get; set; }
 
-		public int blendShapeCount
-		{
-			get { return blendShapeNames.Count; }
-		}
-
 		/// <summary>Adds a frame to the named blend shape (a new shape when the name is new); only the name is kept.</summary>
 		public void AddBlendShapeFrame(string shapeName, float frameWeight, Vector3[] deltaVertices, Vector3[] deltaNormals, Vector3[] deltaTangents)
 		{
@@ -32,17 +27,6 @@ namespace UnityEngine
 			return blendShapeNames.IndexOf(blendShapeName);
 		}
 
-		public string GetBlendShapeName(int shapeIndex)
-		{
-			if (shapeIndex < 0 || shapeIndex >= blendShapeNames.Count)
-				throw new System.ArgumentOutOfRangeException("shapeIndex");
-			return blendShapeNames[shapeIndex];
-		}
-
-		public void ClearBlendShapes()
-		{
-			blendShapeNames.Clear();
-		}
 	}
 
 	public sealed class MeshFilter : Component

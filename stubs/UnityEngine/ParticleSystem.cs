@@ -353,7 +353,6 @@ namespace UnityEngine
 		}
 
 		public uint randomSeed { get; set; }
-		public bool useAutoRandomSeed { get; set; } = true;
 
 		float Now
 		{
@@ -409,11 +408,6 @@ namespace UnityEngine
 				UpdateEnd();
 				return state == State.Playing && emitting;
 			}
-		}
-
-		public bool isPaused
-		{
-			get { return state == State.Paused; }
 		}
 
 		public bool isStopped

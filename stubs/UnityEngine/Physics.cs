@@ -16,7 +16,6 @@ namespace UnityEngine
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = ~0;
 
 		/// <summary>
 		/// The nearest collider the ray enters within maxDistance whose object's layer is in layerMask.

@@ -6,11 +6,6 @@ namespace UnityEngine
 	{
 		private static System.Random generator = new System.Random();
 
-		public static void InitState(int seed)
-		{
-			generator = new System.Random(seed);
-		}
-
 		/// <summary>A value in 0..1, both ends included.</summary>
 		public static float value
 		{

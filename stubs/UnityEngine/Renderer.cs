@@ -24,10 +24,7 @@ namespace UnityEngine
 
 		public bool enabled { get; set; } = true;
 		public int sortingOrder { get; set; }
-		public string sortingLayerName { get; set; } = "Default";
-		public int sortingLayerID { get; set; }
 		public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
-		public bool receiveShadows { get; set; } = true;
 
 		/// <summary>Nothing is drawn, so no camera ever sees a renderer.</summary>
 		public bool isVisible
@@ -93,11 +90,6 @@ namespace UnityEngine
 			slots = copy;
 		}
 
-		public bool HasPropertyBlock()
-		{
-			return propertyBlock != null && !propertyBlock.isEmpty;
-		}
-
 		/// <summary>Keeps a copy of the block's values; null clears them.</summary>
 		public void SetPropertyBlock(MaterialPropertyBlock properties)
 		{
@@ -148,11 +140,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void ResetLocalBounds()
-		{
-			hasLocalBounds = false;
-		}
-
 		internal virtual bool TryGetOwnLocalBounds(out Bounds bounds)
 		{
 			bounds = new Bounds(Vector3.zero, Vector3.zero);
@@ -199,17 +186,9 @@ namespace UnityEngine
 
 		public Mesh sharedMesh { get; set; }
 
-		public Transform rootBone { get; set; }
-
 		public void SetBlendShapeWeight(int index, float value)
 		{
 			blendShapeWeights[index] = value;
-		}
-
-		public float GetBlendShapeWeight(int index)
-		{
-			float weight;
-			return blendShapeWeights.TryGetValue(index, out weight) ? weight : 0f;
 		}
 
 		internal override bool TryGetOwnLocalBounds(out Bounds bounds)
@@ -234,9 +213,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
-		public SpriteDrawMode drawMode { get; set; }
 		public Vector2 size { get; set; }
 
 		internal override bool TryGetOwnLocalBounds(out Bounds bounds)

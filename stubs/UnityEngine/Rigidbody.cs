@@ -4,19 +4,12 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		private bool m_IsKinematic;
-		private bool m_UseGravity = true;
 		private Vector3 m_Velocity = Vector3.zero;
 
 		public bool isKinematic
 		{
 			get { return m_IsKinematic; }
 			set { m_IsKinematic = value; }
-		}
-
-		public bool useGravity
-		{
-			get { return m_UseGravity; }
-			set { m_UseGravity = value; }
 		}
 
 		public Vector3 velocity

@@ -28,11 +28,6 @@ namespace UnityEngine
 			get { return Encoding.UTF8.GetBytes(content); }
 		}
 
-		public long dataSize
-		{
-			get { return Encoding.UTF8.GetByteCount(content); }
-		}
-
 		public override string ToString()
 		{
 			return content;

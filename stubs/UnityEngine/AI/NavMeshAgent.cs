@@ -108,13 +108,6 @@ namespace UnityEngine.AI
 			m_Velocity = Vector3.zero;
 		}
 
-		public bool Warp(Vector3 newPosition)
-		{
-			transform.position = newPosition;
-			ResetPath();
-			return true;
-		}
-
 		private void OnDisable()
 		{
 			m_Velocity = Vector3.zero;

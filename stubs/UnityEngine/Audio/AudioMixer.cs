@@ -65,13 +65,6 @@ namespace UnityEngine.Audio
 			}
 		}
 
-		/// <summary>Host-facing: the weight of a snapshot in the current blend (0 when not part of it).</summary>
-		public float GetSnapshotWeight(AudioMixerSnapshot snapshot)
-		{
-			float weight;
-			return snapshot != null && snapshotWeights.TryGetValue(snapshot, out weight) ? weight : 0f;
-		}
-
 		public AudioMixerGroup outputAudioMixerGroup { get; set; }
 
 		/// <summary>Groups whose name or path contains subPath, in the order they were added.</summary>
@@ -113,15 +106,6 @@ namespace UnityEngine.Audio
 				return false;
 			if (!parameterValues.TryGetValue(name, out value))
 				value = parameterDefaults[name];
-			return true;
-		}
-
-		/// <summary>Hands the parameter back to the snapshots (its starting value).</summary>
-		public bool ClearFloat(string name)
-		{
-			if (name == null || !parameterDefaults.ContainsKey(name))
-				return false;
-			parameterValues.Remove(name);
 			return true;
 		}
 

@@ -74,9 +74,5 @@ namespace UnityEngine.EventSystems
 
 		public InputButton button { get; set; }
 
-		public bool IsPointerMoving()
-		{
-			return delta.sqrMagnitude > 0f;
-		}
 	}
 }

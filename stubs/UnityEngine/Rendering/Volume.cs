@@ -13,7 +13,6 @@ namespace UnityEngine.Rendering
 		public bool isGlobal = true;
 		public float priority;
 		public float weight = 1f;
-		public float blendDistance;
 		public VolumeProfile sharedProfile;
 
 		/// <summary>This volume's own profile: made on first access as a copy of sharedProfile (empty without one), as in Unity; setting it replaces that copy.</summary>
@@ -32,9 +31,5 @@ namespace UnityEngine.Rendering
 			set { profileInstance = value; }
 		}
 
-		public bool HasInstantiatedProfile()
-		{
-			return profileInstance != null;
-		}
 	}
 }

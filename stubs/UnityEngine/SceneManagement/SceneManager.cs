@@ -168,11 +168,6 @@ namespace UnityEngine.SceneManagement
 			get { return data != null && data.isLoaded; }
 		}
 
-		public int rootCount
-		{
-			get { return data == null ? 0 : data.roots.Count; }
-		}
-
 		public bool IsValid()
 		{
 			return data != null;
@@ -228,21 +223,6 @@ namespace UnityEngine.SceneManagement
 				sceneUnloaded(scene);
 		}
 
-		public static int sceneCount
-		{
-			get { return SceneData.loaded.Count; }
-		}
-
-		public static int sceneCountInBuildSettings
-		{
-			get { return Player.buildScenes.Count; }
-		}
-
-		public static Scene GetSceneAt(int index)
-		{
-			return new Scene(SceneData.loaded[index]);
-		}
-
 		public static Scene GetActiveScene()
 		{
 			return new Scene(SceneData.active);
@@ -262,11 +242,6 @@ namespace UnityEngine.SceneManagement
 		public static Scene GetSceneByName(string name)
 		{
 			return new Scene(SceneData.loaded.FirstOrDefault(s => s.name == name));
-		}
-
-		public static Scene GetSceneByBuildIndex(int buildIndex)
-		{
-			return new Scene(SceneData.loaded.FirstOrDefault(s => s.buildIndex == buildIndex));
 		}
 
 		static string NameOf(int buildIndex)

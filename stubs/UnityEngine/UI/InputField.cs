@@ -27,7 +27,6 @@ namespace UnityEngine.UI
 
 		[SerializeField] protected string m_Text = string.Empty;
 		[SerializeField] private int m_CharacterLimit;
-		[SerializeField] private bool m_ReadOnly;
 		[SerializeField] private SubmitEvent m_OnEndEdit = new SubmitEvent();
 		[SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
@@ -38,11 +37,6 @@ namespace UnityEngine.UI
 		{
 			get { return m_Text; }
 			set { SetText(value, true); }
-		}
-
-		public void SetTextWithoutNotify(string input)
-		{
-			SetText(input, false);
 		}
 
 		/// <summary>The most characters the text may hold; 0 means no limit.</summary>
@@ -57,12 +51,6 @@ namespace UnityEngine.UI
 					SetText(m_Text, true);
 				}
 			}
-		}
-
-		public bool readOnly
-		{
-			get { return m_ReadOnly; }
-			set { m_ReadOnly = value; }
 		}
 
 		public OnChangeEvent onValueChanged
@@ -81,11 +69,6 @@ namespace UnityEngine.UI
 		{
 			get { return m_OnValidateInput; }
 			set { m_OnValidateInput = value; }
-		}
-
-		public bool isFocused
-		{
-			get { return m_HasFocus; }
 		}
 
 		private void SetText(string value, bool sendCallback)
@@ -113,7 +96,7 @@ namespace UnityEngine.UI
 		/// <summary>Types each character at the end of the text, as the keyboard does.</summary>
 		public void Append(string input)
 		{
-			if (m_ReadOnly || input == null)
+			if (input == null)
 			{
 				return;
 			}
@@ -126,10 +109,6 @@ namespace UnityEngine.UI
 		/// <summary>Types one character: onValidateInput may change or refuse it ('\0'); a full field refuses it.</summary>
 		protected virtual void Append(char input)
 		{
-			if (m_ReadOnly)
-			{
-				return;
-			}
 			if (m_OnValidateInput != null)
 			{
 				input = m_OnValidateInput(m_Text, m_Text.Length, input);

@@ -52,12 +52,6 @@ namespace UnityEngine.UI
 		[SerializeField] protected Vector2 m_CellSize = new Vector2(100f, 100f);
 		[SerializeField] protected Vector2 m_Spacing = Vector2.zero;
 
-		public Vector2 cellSize
-		{
-			get { return m_CellSize; }
-			set { m_CellSize = value; }
-		}
-
 		public Vector2 spacing
 		{
 			get { return m_Spacing; }
@@ -78,17 +72,6 @@ namespace UnityEngine.UI
 		[SerializeField] protected FitMode m_HorizontalFit = FitMode.Unconstrained;
 		[SerializeField] protected FitMode m_VerticalFit = FitMode.Unconstrained;
 
-		public FitMode horizontalFit
-		{
-			get { return m_HorizontalFit; }
-			set { m_HorizontalFit = value; }
-		}
-
-		public FitMode verticalFit
-		{
-			get { return m_VerticalFit; }
-			set { m_VerticalFit = value; }
-		}
 	}
 
 	/// <summary>

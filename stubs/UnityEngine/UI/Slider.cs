@@ -75,25 +75,6 @@ namespace UnityEngine.UI
 			set { Set(value, true); }
 		}
 
-		/// <summary>The value as a fraction of the range, 0 at minValue and 1 at maxValue.</summary>
-		public float normalizedValue
-		{
-			get
-			{
-				if (Mathf.Approximately(minValue, maxValue))
-				{
-					return 0f;
-				}
-				return Mathf.InverseLerp(minValue, maxValue, value);
-			}
-			set { this.value = Mathf.Lerp(minValue, maxValue, value); }
-		}
-
-		public virtual void SetValueWithoutNotify(float input)
-		{
-			Set(input, false);
-		}
-
 		private float ClampValue(float input)
 		{
 			float clamped = Mathf.Clamp(input, minValue, maxValue);
