@@ -29,6 +29,13 @@ static class Game
 		Player.Start(firstScene);
 	}
 
+	/// <summary>What the save holds once the intro and the bridge's first cutscene were played.</summary>
+	public static void SaveIntroPlayed()
+	{
+		ALTALIA.Save.GameSave.data.gameProgressData.introPlayed = true;
+		ALTALIA.Save.GameSave.data.gameProgressData.bridgeCutsceneProgress = 1;
+	}
+
 	public static void Until(Func<bool> condition, string what, float seconds = 120f)
 	{
 		if (!Player.RunUntil(condition, seconds))

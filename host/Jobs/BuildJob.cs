@@ -16,11 +16,7 @@ static class BuildJob
 {
 	public static void Run()
 	{
-		Game.Start(() =>
-		{
-			ALTALIA.Save.GameSave.data.gameProgressData.introPlayed = true;
-			ALTALIA.Save.GameSave.data.gameProgressData.bridgeCutsceneProgress = 1;
-		});
+		Game.Start(Game.SaveIntroPlayed);
 		if (Game.State != GameStateManager.GameStateType.CargoBayMove)
 			LevelSelectJob.EnterCargoBay("Level01");
 		Console.WriteLine("[host] level: " + SolutionRunner.GetCurrentLevel().name);

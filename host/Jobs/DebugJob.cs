@@ -16,7 +16,7 @@ static class DebugJob
 {
 	public static void Run()
 	{
-		Game.Start(OptionsJob.IntroPlayed);
+		Game.Start(Game.SaveIntroPlayed);
 		if (Game.State != GameStateManager.GameStateType.CargoBayMove)
 			LevelSelectJob.EnterCargoBay("Level01");
 		PressTab();

@@ -17,7 +17,7 @@ static class InspectJob
 		// Level02 as the run job leaves it (unlocked) and the grinder it needs, as the print job leaves it.
 		Game.Start(() =>
 		{
-			OptionsJob.IntroPlayed();
+			Game.SaveIntroPlayed();
 			GameSave.data.AddLevelFlag("Level02", LevelFlags.Unlocked);
 			ProcessorInventory.AddBuiltProcessor("Grinder");
 		});

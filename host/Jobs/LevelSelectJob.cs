@@ -16,8 +16,7 @@ static class LevelSelectJob
 		Game.Start(() =>
 		{
 			// One finished level with records, one unlocked level pinged as new, one locked.
-			GameSave.data.gameProgressData.introPlayed = true;
-			GameSave.data.gameProgressData.bridgeCutsceneProgress = 1;
+			Game.SaveIntroPlayed();
 			GameSave.data.AddLevelFlag("Level01", LevelFlags.Finished);
 			GameSave.data.GetLevelSaveData("Level01").recordTime = 95;
 			GameSave.data.GetLevelSaveData("Level01").recordEnergy = 42;

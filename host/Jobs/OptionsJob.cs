@@ -11,18 +11,11 @@ using UnityStandIn;
 
 static class OptionsJob
 {
-	/// <summary>The save a job run alone starts from: intro and first bridge cutscene played.</summary>
-	public static void IntroPlayed()
-	{
-		GameSave.data.gameProgressData.introPlayed = true;
-		GameSave.data.gameProgressData.bridgeCutsceneProgress = 1;
-	}
-
 	public static void Run()
 	{
 		Game.Start(() =>
 		{
-			IntroPlayed();
+			Game.SaveIntroPlayed();
 			// A layout saved in an earlier session.
 			Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "Solutions"));
 			File.WriteAllText(Path.Combine(Application.persistentDataPath, "Solutions", "Level01.txt"), DebugUi.HandyTestSolution);

@@ -15,8 +15,7 @@ static class PrintJob
 		Game.Start(() =>
 		{
 			// A save where a finished level unlocked the grinder and the antenna.
-			GameSave.data.gameProgressData.introPlayed = true;
-			GameSave.data.gameProgressData.bridgeCutsceneProgress = 1;
+			Game.SaveIntroPlayed();
 			ProcessorInventory.UnlockProcessor("Grinder");
 			GameSave.data.gameProgressData.AddProgressEntry("ShipComponent_Antenna");
 		});

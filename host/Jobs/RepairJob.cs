@@ -14,8 +14,7 @@ static class RepairJob
 		Game.Start(() =>
 		{
 			// A save after the robot's intro, with a few resources stored.
-			GameSave.data.gameProgressData.introPlayed = true;
-			GameSave.data.gameProgressData.bridgeCutsceneProgress = 1;
+			Game.SaveIntroPlayed();
 			ResourceInventory.AddResource("resource_iron", 3);
 			ResourceInventory.AddResource("resource_plastic", 10);
 		});

@@ -15,11 +15,7 @@ static class RunJob
 {
 	public static void Run()
 	{
-		Game.Start(() =>
-		{
-			ALTALIA.Save.GameSave.data.gameProgressData.introPlayed = true;
-			ALTALIA.Save.GameSave.data.gameProgressData.bridgeCutsceneProgress = 1;
-		});
+		Game.Start(Game.SaveIntroPlayed);
 		if (Game.State != GameStateManager.GameStateType.CargoBayMove)
 			LevelSelectJob.EnterCargoBay("Level01");
 		LayOut();

@@ -11,8 +11,7 @@ static class StartJob
 		{
 			if (Program.Options.Contains("--intro-played"))
 			{
-				GameSave.data.gameProgressData.introPlayed = true;
-				GameSave.data.gameProgressData.bridgeCutsceneProgress = 1;
+				Game.SaveIntroPlayed();
 			}
 		});
 		Game.Until(() => Game.SceneLoaded("Internal_Main"), "Internal_Main after the splash screen");

@@ -25,7 +25,7 @@ static class SurveyJob
 			SceneManager.LoadScene(SurveyScene);
 		Game.Start(() =>
 		{
-			OptionsJob.IntroPlayed();
+			Game.SaveIntroPlayed();
 			GameSave.data.AddLevelFlag("Level01", LevelFlags.Unlocked | LevelFlags.Finished);
 			GameSave.data.AddLevelFlag("Level02", LevelFlags.Unlocked | LevelFlags.Finished);
 			GameSave.data.AddLevelFlag("Level03", LevelFlags.Unlocked);
