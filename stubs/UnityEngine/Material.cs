@@ -487,66 +487,6 @@ namespace UnityEngine
 			values = other == null ? new ShaderValues() : other.values.Copy();
 		}
 
-		public bool isEmpty
-		{
-			get { return values.IsEmpty; }
-		}
-
-		public void Clear()
-		{
-			values.Clear();
-		}
-
-		public bool HasProperty(string name)
-		{
-			return values.HasAny(Shader.PropertyToID(name));
-		}
-
-		public bool HasProperty(int nameID)
-		{
-			return values.HasAny(nameID);
-		}
-
-		public void SetFloat(string name, float value)
-		{
-			SetFloat(Shader.PropertyToID(name), value);
-		}
-
-		public void SetFloat(int nameID, float value)
-		{
-			values.SetFloat(nameID, value);
-		}
-
-		public float GetFloat(string name)
-		{
-			return GetFloat(Shader.PropertyToID(name));
-		}
-
-		public float GetFloat(int nameID)
-		{
-			return values.GetFloat(nameID);
-		}
-
-		public void SetInt(string name, int value)
-		{
-			SetFloat(name, value);
-		}
-
-		public void SetInt(int nameID, int value)
-		{
-			SetFloat(nameID, value);
-		}
-
-		public int GetInt(string name)
-		{
-			return (int)GetFloat(name);
-		}
-
-		public int GetInt(int nameID)
-		{
-			return (int)GetFloat(nameID);
-		}
-
 		public void SetColor(string name, Color value)
 		{
 			SetColor(Shader.PropertyToID(name), value);
@@ -555,16 +495,6 @@ namespace UnityEngine
 		public void SetColor(int nameID, Color value)
 		{
 			values.SetColor(nameID, value);
-		}
-
-		public Color GetColor(string name)
-		{
-			return GetColor(Shader.PropertyToID(name));
-		}
-
-		public Color GetColor(int nameID)
-		{
-			return values.GetColor(nameID);
 		}
 
 		public void SetVector(string name, Vector4 value)
@@ -595,16 +525,6 @@ namespace UnityEngine
 		public void SetTexture(int nameID, Texture value)
 		{
 			values.SetTexture(nameID, value);
-		}
-
-		public Texture GetTexture(string name)
-		{
-			return GetTexture(Shader.PropertyToID(name));
-		}
-
-		public Texture GetTexture(int nameID)
-		{
-			return values.GetTexture(nameID);
 		}
 	}
 }
