@@ -69,7 +69,6 @@ namespace UnityEngine
 		static uint[] crcTable;
 
 		readonly Dictionary<int, float> floats = new Dictionary<int, float>();
-		readonly Dictionary<int, int> integers = new Dictionary<int, int>();
 		readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
 		readonly Dictionary<int, bool> triggers = new Dictionary<int, bool>();
 		readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
@@ -92,7 +91,6 @@ namespace UnityEngine
 				// A new controller starts from its own defaults and entry state.
 				controller = value;
 				floats.Clear();
-				integers.Clear();
 				bools.Clear();
 				triggers.Clear();
 				layerWeights.Clear();
@@ -141,48 +139,6 @@ namespace UnityEngine
 			floats[id] = value;
 		}
 
-		public void SetFloat(string name, float value, float dampTime, float deltaTime)
-		{
-			SetFloat(name, value);
-		}
-
-		public void SetFloat(int id, float value, float dampTime, float deltaTime)
-		{
-			SetFloat(id, value);
-		}
-
-		public float GetFloat(string name)
-		{
-			return GetFloat(StringToHash(name));
-		}
-
-		public float GetFloat(int id)
-		{
-			float value;
-			return floats.TryGetValue(id, out value) ? value : 0f;
-		}
-
-		public void SetInteger(string name, int value)
-		{
-			SetInteger(StringToHash(name), value);
-		}
-
-		public void SetInteger(int id, int value)
-		{
-			integers[id] = value;
-		}
-
-		public int GetInteger(string name)
-		{
-			return GetInteger(StringToHash(name));
-		}
-
-		public int GetInteger(int id)
-		{
-			int value;
-			return integers.TryGetValue(id, out value) ? value : 0;
-		}
-
 		public void SetBool(string name, bool value)
 		{
 			SetBool(StringToHash(name), value);
@@ -191,19 +147,6 @@ namespace UnityEngine
 		public void SetBool(int id, bool value)
 		{
 			bools[id] = value;
-		}
-
-		public bool GetBool(string name)
-		{
-			return GetBool(StringToHash(name));
-		}
-
-		public bool GetBool(int id)
-		{
-			bool value;
-			if (bools.TryGetValue(id, out value))
-				return value;
-			return triggers.TryGetValue(id, out value) && value;
 		}
 
 		/// <summary>Sets the trigger; it stays set until reset (there is no state machine to consume it).</summary>
@@ -215,16 +158,6 @@ namespace UnityEngine
 		public void SetTrigger(int id)
 		{
 			triggers[id] = true;
-		}
-
-		public void ResetTrigger(string name)
-		{
-			ResetTrigger(StringToHash(name));
-		}
-
-		public void ResetTrigger(int id)
-		{
-			triggers[id] = false;
 		}
 
 		public void SetLayerWeight(int layerIndex, float weight)

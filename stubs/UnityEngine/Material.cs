@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class Shader : Object
 	{
 		static readonly Dictionary<string, int> propertyIds = new Dictionary<string, int>();
-		static readonly List<string> propertyNames = new List<string>();
 		static readonly Dictionary<string, Shader> shadersByName = new Dictionary<string, Shader>();
 
 		Shader(string shaderName)
@@ -37,21 +36,11 @@ namespace UnityEngine
 			int id;
 			if (!propertyIds.TryGetValue(name, out id))
 			{
-				id = propertyNames.Count + 1;
+				id = propertyIds.Count + 1;
 				propertyIds.Add(name, id);
-				propertyNames.Add(name);
 			}
 			return id;
 		}
-
-		/// <summary>The name an id was made from (ids come only from PropertyToID).</summary>
-		internal static string NameOfId(int id)
-		{
-			if (id >= 1 && id <= propertyNames.Count)
-				return propertyNames[id - 1];
-			return "#" + id;
-		}
-
 	}
 
 	/// <summary>
@@ -67,8 +56,7 @@ namespace UnityEngine
 			Color,
 			Vector,
 			Texture,
-			TextureOffset,
-			TextureScale
+			TextureOffset
 		}
 
 		[Serializable]
@@ -87,11 +75,6 @@ namespace UnityEngine
 			ShaderValues copy = new ShaderValues();
 			copy.entries.AddRange(entries);
 			return copy;
-		}
-
-		internal void Clear()
-		{
-			entries.Clear();
 		}
 
 		int IndexOf(int id, Kind kind)
@@ -132,17 +115,6 @@ namespace UnityEngine
 				entries.RemoveAt(index);
 		}
 
-		/// <summary>True when the property has a float, colour, vector or texture value.</summary>
-		internal bool Has(int id)
-		{
-			foreach (Entry entry in entries)
-			{
-				if (entry.id == id && entry.kind != Kind.TextureOffset && entry.kind != Kind.TextureScale)
-					return true;
-			}
-			return false;
-		}
-
 		internal bool HasAny(int id)
 		{
 			foreach (Entry entry in entries)
@@ -156,17 +128,6 @@ namespace UnityEngine
 		internal bool HasColor(int id)
 		{
 			return IndexOf(id, Kind.Color) >= 0 || IndexOf(id, Kind.Vector) >= 0;
-		}
-
-		internal bool IsEmpty
-		{
-			get { return entries.Count == 0; }
-		}
-
-		internal float GetFloat(int id)
-		{
-			Entry entry;
-			return TryGet(id, Kind.Float, out entry) ? entry.vector.x : 0f;
 		}
 
 		internal void SetFloat(int id, float value)
@@ -203,12 +164,6 @@ namespace UnityEngine
 			Set(id, Kind.Vector, value, null);
 		}
 
-		internal Texture GetTexture(int id)
-		{
-			Entry entry;
-			return TryGet(id, Kind.Texture, out entry) ? entry.texture : null;
-		}
-
 		internal void SetTexture(int id, Texture value)
 		{
 			Set(id, Kind.Texture, new Vector4(0f, 0f, 0f, 0f), value);
@@ -225,16 +180,6 @@ namespace UnityEngine
 			Set(id, Kind.TextureOffset, new Vector4(value.x, value.y, 0f, 0f), null);
 		}
 
-		internal Vector2 GetTextureScale(int id)
-		{
-			Entry entry;
-			return TryGet(id, Kind.TextureScale, out entry) ? new Vector2(entry.vector.x, entry.vector.y) : new Vector2(1f, 1f);
-		}
-
-		internal void SetTextureScale(int id, Vector2 value)
-		{
-			Set(id, Kind.TextureScale, new Vector4(value.x, value.y, 0f, 0f), null);
-		}
 	}
 
 	/// <summary>A material: a shader with kept values. `Instantiate` or `new Material(other)` makes an independent copy.</summary>
@@ -293,12 +238,6 @@ namespace UnityEngine
 			set { SetColor(mainColorId, value); }
 		}
 
-		public Texture mainTexture
-		{
-			get { return GetTexture(mainTextureId); }
-			set { SetTexture(mainTextureId, value); }
-		}
-
 		public Vector2 mainTextureOffset
 		{
 			get { return GetTextureOffset(mainTextureId); }
@@ -335,36 +274,6 @@ namespace UnityEngine
 		public void SetFloat(int nameID, float value)
 		{
 			values.SetFloat(nameID, value);
-		}
-
-		public float GetFloat(string name)
-		{
-			return GetFloat(Shader.PropertyToID(name));
-		}
-
-		public float GetFloat(int nameID)
-		{
-			return values.GetFloat(nameID);
-		}
-
-		public void SetInt(string name, int value)
-		{
-			SetFloat(name, value);
-		}
-
-		public void SetInt(int nameID, int value)
-		{
-			SetFloat(nameID, value);
-		}
-
-		public int GetInt(string name)
-		{
-			return (int)GetFloat(name);
-		}
-
-		public int GetInt(int nameID)
-		{
-			return (int)GetFloat(nameID);
 		}
 
 		public void SetColor(string name, Color value)
@@ -417,16 +326,6 @@ namespace UnityEngine
 			values.SetTexture(nameID, value);
 		}
 
-		public Texture GetTexture(string name)
-		{
-			return GetTexture(Shader.PropertyToID(name));
-		}
-
-		public Texture GetTexture(int nameID)
-		{
-			return values.GetTexture(nameID);
-		}
-
 		public void SetTextureOffset(string name, Vector2 value)
 		{
 			SetTextureOffset(Shader.PropertyToID(name), value);
@@ -445,26 +344,6 @@ namespace UnityEngine
 		public Vector2 GetTextureOffset(int nameID)
 		{
 			return values.GetTextureOffset(nameID);
-		}
-
-		public void SetTextureScale(string name, Vector2 value)
-		{
-			SetTextureScale(Shader.PropertyToID(name), value);
-		}
-
-		public void SetTextureScale(int nameID, Vector2 value)
-		{
-			values.SetTextureScale(nameID, value);
-		}
-
-		public Vector2 GetTextureScale(string name)
-		{
-			return GetTextureScale(Shader.PropertyToID(name));
-		}
-
-		public Vector2 GetTextureScale(int nameID)
-		{
-			return values.GetTextureScale(nameID);
 		}
 
 		/// <summary>Takes a copy of the other material's values and keywords.</summary>
