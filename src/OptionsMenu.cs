@@ -32,6 +32,8 @@ public class OptionsMenu : MonoBehaviour
 		// round would save the config and play the animation on startup.
 		sliderMusic.value = GameConfig.data.volumeMusic;
 		sliderEffects.value = GameConfig.data.volumeEffects;
+		SyrotiaAudio.SetVolume(AudioMixerGroupType.Music, GameConfig.data.volumeMusic);
+		SyrotiaAudio.SetVolume(AudioMixerGroupType.Effects, GameConfig.data.volumeEffects);
 
 		// Each slider change saves the config straight away. Dragging a slider can therefore save
 		// many times per second.

@@ -130,7 +130,7 @@ public class ParticleIcon : MonoBehaviour
             icon.gameObject.SetActive(true);
                     
             icon.sprite = content.resource.icon;
-            icon.GetComponentInChildren<Text>().text = content.amount.ToString();
+            icon.GetComponentInChildren<Text>(true).text = content.amount.ToString();
             icon.rectTransform.localScale = Vector3.one * 1.5f;
             Resource r = content.resource;
             if (createButtons)

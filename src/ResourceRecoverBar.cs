@@ -159,7 +159,7 @@ public class ResourceRecoverBar : MonoBehaviour
 			float num2 = Mathf.Clamp01(timer / animTimeForScore);
 			timer += Time.deltaTime;
 			scoreBar.fillAmount = collectedNormalized * num2;
-			scoreText.text = Mathf.Ceil(scoreBar.fillAmount * (float)collected) + "/" + maxCollectable;
+			scoreText.text = Mathf.Ceil(num2 * (float)collected) + "/" + maxCollectable;
 			// The cubic ease keeps the text near the start and moves it quickly to x = 202 as the
 			// fill ends.
 			scoreText.rectTransform.anchoredPosition = Vector2.zero.xSet(targetTextPointx * Mathf.Pow(num2, 3f));

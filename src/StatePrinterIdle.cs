@@ -39,8 +39,6 @@ public class StatePrinterIdle : GameStateManager.GameState {
         selectionManager.enabled = true;
         selectionManager.SetSidebarWhenClickedOnNothing(SidebarMenu.SidebarPanelType.None);
 
-        // This listener is never removed on exit, so each entry adds another copy of the quit
-        // prompt.
         exitButton.onClick.AddListener(inGameUI.PromptQuitGamePopup);
         exitButton.interactable = true;
     }
@@ -49,11 +47,9 @@ public class StatePrinterIdle : GameStateManager.GameState {
 
     }
 
-    /// <summary>
-    /// Only the section listener is removed; the exit button listener stays.
-    /// </summary>
     public override void OnStateExit() {
         sectionButton.onClick.RemoveListener(GoToSectionSelect);
+        exitButton.onClick.RemoveListener(inGameUI.PromptQuitGamePopup);
     }
 
     private void GoToSectionSelect() {

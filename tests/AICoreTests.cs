@@ -46,11 +46,16 @@ public class AICoreTests
 	{
 		HostRun run = HostRun.Job("options");
 		Assert.Equal(0, run.ExitCode);
+		const string savedVolumes = @"\[host\] mixer: MusicVolume -6\.0206 dB, EffectsVolume -12\.0412 dB";
+		Assert.Matches(@"\[host\] reached: the Bridge\r?\n" + savedVolumes, run.Output);
+		Assert.Matches(@"\[host\] options at start: music 0\.5, effects 0\.25, temperatures in Celsius\r?\n" + savedVolumes, run.Output);
+		Assert.Contains("[host] quit popups one Exit click opens: 1", run.Output);
+		Assert.Contains("[host] mixer: MusicVolume -12.0412 dB, EffectsVolume -6.0206 dB", run.Output);
 		Assert.Contains("[host] shown: iron melts at 2800 °F, water boils at 212 °F", run.Output);
 		string config = run.File("Config.txt");
 		Assert.Contains("<temperatureScale>Fahrenheit</temperatureScale>", config);
-		Assert.Contains("<volumeMusic>0.5</volumeMusic>", config);
-		Assert.Contains("<volumeEffects>0.25</volumeEffects>", config);
+		Assert.Contains("<volumeMusic>0.25</volumeMusic>", config);
+		Assert.Contains("<volumeEffects>0.5</volumeEffects>", config);
 		Assert.Contains("[Analytics] CustomEvent LanguageChange language=it", run.Output);
 		Assert.Contains("<introPlayed>false</introPlayed>", run.File("Save.txt"));
 		Assert.Empty(Directory.GetFiles(Path.Combine(run.DataPath, "Solutions")));
@@ -58,7 +63,7 @@ public class AICoreTests
 		Assert.Contains("[host] player quit: True", run.Output);
 
 		HostRun again = HostRun.Job("options", run.DataPath);
-		Assert.Contains("[host] options at start: music 0.5, effects 0.25, temperatures in Fahrenheit", again.Output);
+		Assert.Contains("[host] options at start: music 0.25, effects 0.5, temperatures in Fahrenheit", again.Output);
 	}
 
 	[Fact]

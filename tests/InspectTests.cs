@@ -18,6 +18,7 @@ public class InspectTests
 		Assert.Contains("[host] tooltip Iron: meltingpoint 2800 °F, density 7874 kg/m³, phase solid, magnetic true, metal true", run.Output);
 		Assert.Contains("[host] pinned, 6 s later: alpha 1", run.Output);
 		Assert.Contains("[host] unpinned, 1 s later: alpha 0, pin button shown False", run.Output);
+		Assert.Contains("[host] container sidebar particle: 2 icons: resource_sand x12, resource_glass x6", run.Output);
 		Assert.Contains("[host] container sidebar particle: 3 icons: resource_iron, resource_iron, resource_plastic", run.Output);
 		Assert.Contains("<temperatureScale>Fahrenheit</temperatureScale>", run.File("Config.txt"));
 	}
@@ -32,7 +33,6 @@ public class InspectTests
 		GameObject root = Wire.Go("Root", null, false);
 		ParticleIcon icon = SidebarPanels.ParticleIconTemplate("Icon", root.transform);
 		Wire.BlankAll(root);
-		root.SetActive(true);
 		string[] expanded = Build(icon, iron, 10, glass, 6);
 		Assert.Equal(16, expanded.Length);
 		Assert.All(expanded, count => Assert.Equal("", count));
@@ -45,13 +45,15 @@ public class InspectTests
 		Assert.Equal(new[] { "2800 °F", "7874 kg/m³" }, new[] { Styled("meltingpoint"), Styled("density") });
 	}
 
-	/// <summary>The counts the built resource icons show (empty where hidden).</summary>
+	/// <summary>The counts the built resource icons show (empty where hidden), built under a hidden parent as the sidebar does.</summary>
 	static string[] Build(ParticleIcon icon, Resource first, int firstAmount, Resource second, int secondAmount)
 	{
 		ParticleData data = new ParticleData();
 		data.AddResource(first, firstAmount);
 		data.AddResource(second, secondAmount);
+		icon.transform.parent.gameObject.SetActive(false);
 		icon.BuildParticle(data);
+		icon.transform.parent.gameObject.SetActive(true);
 		Player.Frame();
 		return icon.GetComponentsInChildren<Image>().Where(i => i.name.StartsWith("ResourceIconPrefab")).Select(i => i.transform.GetChild(0).gameObject.activeSelf ? i.GetComponentInChildren<Text>().text : "").ToArray();
 	}

@@ -1,4 +1,6 @@
 using System;
+using UnityEngine.UI;
+using UnityStandIn;
 using Xunit;
 
 /// <summary>The run job: a layout that meets Level01's goal, accepted; then a wrong receptor's error and Retry.</summary>
@@ -38,5 +40,19 @@ public class RunTests
 		Assert.Contains("[host] wrong-resource effect: 3", job.Output);
 		Assert.Matches(@"\[host\] bay light: color RGBA\(1\.000, 0\.\d+, 0\.\d+, 1\.000\), .*; accept offered False", job.Output);
 		Assert.Contains("[host] after Retry: state CargoBayMove, panel none, receptor highlight Off", job.Output);
+	}
+
+	[Fact]
+	public void RecoverBarCountsUpToTheRecoveredOfWhatTheContainerHeld()
+	{
+		Player.Reset();
+		Assets.Register();
+		ResourceRecoverGroup template = (ResourceRecoverGroup)Wire.Get(UiPrefab.Get().GetComponentInChildren<SidebarTestResults>(true), "recycleIconPrefab");
+		ResourceRecoverGroup group = UnityEngine.Object.Instantiate(template);
+		group.gameObject.SetActive(true);
+		group.recoverBar.SetData(3, 2, 6);
+		group.recoverBar.AnimateResult();
+		Assert.True(Player.RunUntil(() => !group.recoverBar.IsAnimating()));
+		Assert.Equal("3/6", ((Text)Wire.Get(group.recoverBar, "scoreText")).text);
 	}
 }

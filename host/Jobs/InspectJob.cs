@@ -1,6 +1,6 @@
 // Job script: inspect particles and resources. In the container previews clicks a particle of
 // Level01 (the widget over it with one icon per unit) and Level02's particle of 18 units (icons
-// collapsed with counts), opens the resource tooltip from an icon with its styled tags, pins it and
+// collapsed with counts, in the container's sidebar too once installed), opens the resource tooltip from an icon with its styled tags, pins it and
 // lets it fade; switches the temperatures to Fahrenheit in the AI core's options and opens the
 // first tooltip again; back in the cargo bay the dispenser's sidebar shows the same particle icons.
 using System;
@@ -28,11 +28,17 @@ static class InspectJob
 			Fade();
 		});
 		LevelSelectJob.EnterCargoBay("Level02", () => ShowTooltip(Inspect(2), "resource_glass"));
+		PrintContainerSidebar();
 		OptionsJob.GoToAICore();
 		Game.Click((Button)Wire.Get(Game.Find<OptionsMenu>(), "btnImperial"));
 		Console.WriteLine("[host] temperatures in " + GameConfig.data.temperatureScale);
 		LevelSelectJob.EnterCargoBay("Level01", () => ShowTooltip(Inspect(0), "resource_iron"));
+		PrintContainerSidebar();
+	}
 
+	/// <summary>Clicks the installed container and prints the particles its sidebar shows.</summary>
+	static void PrintContainerSidebar()
+	{
 		Game.ClickWorld(Game.Find<ContainerDispenser>().transform.position + Vector3.up);
 		foreach (ParticleIcon icon in Game.Find<SidebarContainer>().GetComponentsInChildren<ParticleIcon>())
 			Console.WriteLine("[host] container sidebar particle: " + Icons(icon));

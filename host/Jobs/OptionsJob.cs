@@ -1,6 +1,7 @@
-// Job script: options and quitting, in the AI core. The options menu's volume sliders and
-// temperature buttons (saved in Config.txt), the language popup, delete save (cancelled, then
-// confirmed), and the exit button's quit popup, which ends the session.
+// Job script: options and quitting, in the AI core. The saved volumes on the mixer from the start,
+// the quit popups one Exit click opens after a visit to the printer room, the options menu's volume
+// sliders and temperature buttons (saved in Config.txt), the language popup, delete save (cancelled,
+// then confirmed), and the exit button's quit popup, which ends the session.
 using System;
 using System.IO;
 using System.Linq;
@@ -19,20 +20,33 @@ static class OptionsJob
 			// A layout saved in an earlier session.
 			Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "Solutions"));
 			File.WriteAllText(Path.Combine(Application.persistentDataPath, "Solutions", "Level01.txt"), DebugUi.HandyTestSolution);
+			// Volumes chosen in an earlier session, unless one this job ran left its own.
+			if (!File.Exists(Path.Combine(Application.persistentDataPath, "Config.txt")))
+			{
+				GameConfig.data.volumeMusic = 0.5f;
+				GameConfig.data.volumeEffects = 0.25f;
+				GameConfig.Save();
+			}
 		});
+		Game.Until(() => Game.State == GameStateManager.GameStateType.Bridge, "the Bridge");
+		PrintMixer();
+		BridgeJob.GoToSection(ShipSectionManager.SectionNamePrinter);
 		GoToAICore();
 		OptionsMenu options = Game.Find<OptionsMenu>();
 		Slider music = (Slider)Wire.Get(options, "sliderMusic");
 		Slider effects = (Slider)Wire.Get(options, "sliderEffects");
 		Console.WriteLine("[host] options at start: music " + music.value + ", effects " + effects.value + ", temperatures in " + GameConfig.data.temperatureScale);
+		PrintMixer();
 
-		music.value = 0.5f;
-		effects.value = 0.25f;
+		InGameUI ui = Game.Find<InGameUI>();
+		Game.Click(ui.exitButton);
+		Console.WriteLine("[host] quit popups one Exit click opens: " + UnityEngine.Object.FindObjectOfType<PopupCanvas>().GetComponentsInChildren<PopupGeneric>().Length);
+		ClickPopupButton(I2.Loc.LocalizationManager.GetTranslation("generic_no"));
+
+		music.value = 0.25f;
+		effects.value = 0.5f;
 		Player.Frame();
-		UnityEngine.Audio.AudioMixer mixer = Resources.Load<UnityEngine.Audio.AudioMixer>("Internal/AudioMixerMain");
-		mixer.GetFloat("MusicVolume", out float musicDb);
-		mixer.GetFloat("EffectsVolume", out float effectsDb);
-		Console.WriteLine("[host] mixer: MusicVolume " + musicDb + " dB, EffectsVolume " + effectsDb + " dB");
+		PrintMixer();
 
 		PrintTemperatures();
 		foreach (string button in new[] { "btnImperial", "btnMetric", "btnImperial" })
@@ -57,12 +71,19 @@ static class OptionsJob
 		ClickPopupButton(yes);
 		PrintSaveFiles();
 
-		InGameUI ui = Game.Find<InGameUI>();
 		Game.Click(ui.exitButton);
 		ClickPopupButton(no);
 		Game.Click(ui.exitButton);
 		ClickPopupButton(yes);
 		Console.WriteLine("[host] player quit: " + Player.HasQuit);
+	}
+
+	static void PrintMixer()
+	{
+		UnityEngine.Audio.AudioMixer mixer = Resources.Load<UnityEngine.Audio.AudioMixer>("Internal/AudioMixerMain");
+		mixer.GetFloat("MusicVolume", out float musicDb);
+		mixer.GetFloat("EffectsVolume", out float effectsDb);
+		Console.WriteLine("[host] mixer: MusicVolume " + musicDb + " dB, EffectsVolume " + effectsDb + " dB");
 	}
 
 	static void PrintTemperatures()
