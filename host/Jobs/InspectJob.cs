@@ -1,8 +1,9 @@
 // Job script: inspect particles and resources. In the container previews clicks a particle of
 // Level01 (the widget over it with one icon per unit) and Level02's particle of 18 units (icons
-// collapsed with counts, in the container's sidebar too once installed), opens the resource tooltip from an icon with its styled tags, pins it and
-// lets it fade; switches the temperatures to Fahrenheit in the AI core's options and opens the
-// first tooltip again; back in the cargo bay the dispenser's sidebar shows the same particle icons.
+// collapsed with counts, in the installed container's sidebar too), opens the resource tooltip from
+// an icon with its styled tags, pins it and lets it fade; switches the temperatures to Fahrenheit in
+// the AI core's options and opens the first tooltip again; back in the cargo bay the dispenser's
+// sidebar shows the same particle icons.
 using System;
 using System.Collections.Generic;
 using System.Linq;
