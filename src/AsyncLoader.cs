@@ -51,6 +51,7 @@ public class AsyncLoader : MonoBehaviour
 			if (loadOperation == null)
 			{
 				Debug.LogError("[" + this + "] Scene did not exist!");
+				Cursor.visible = cursorState;
 				enabled = false;
 				return;
 			}

@@ -120,6 +120,8 @@ public class BobRubbleHoldable : MonoBehaviour, IMemoHoldable
     {
         // Parenting first lets the routine lerp local coordinates towards the holder's origin.
         transform.parent = parent;
+        // A body dropped earlier may still be awake; held rubble is moved by the holder, not physics.
+        attachedRigidbody.isKinematic = true;
 
         StartCoroutine(MoveToTransformRoutine(parent));
     }
@@ -170,6 +172,8 @@ public class BobRubbleHoldable : MonoBehaviour, IMemoHoldable
 
     public void OnHoldEnd()
     {
+        // A slide to the holder still running would keep moving the rubble after the release.
+        StopAllCoroutines();
         transform.parent = null;
         // Released rubble falls under gravity; the drop sound is rearmed for this fall.
         attachedRigidbody.isKinematic = false;

@@ -65,9 +65,8 @@ public class BootSequenceAnimation : MonoBehaviour
 		var textItem = GetTextItem(2).GetComponent<Text>();
 		textItem.text = string.Empty;
 
-		// Splits on the platform newline only, so a text file saved with different line endings
-		// stays as one line.
-		string[] bootTextLines = bootText.text.Split(new string[] { System.Environment.NewLine }, System.StringSplitOptions.None);
+		// Splits on both line endings, so a text file saved on any platform streams line by line.
+		string[] bootTextLines = bootText.text.Split(new string[] { "\r\n", "\n" }, System.StringSplitOptions.None);
 		for (int i = 0; i < bootTextLines.Length; ++i)
 		{
 			textItem.text += System.Environment.NewLine + bootTextLines[i];

@@ -161,6 +161,11 @@ public class CameraRailMover : MonoBehaviour
 			((MonoBehaviour)this).StopCoroutine(animateRoutine);
 		}
 		animateRoutine = ((MonoBehaviour)this).StartCoroutine(AnimateRoutine(position, duration));
+		// A zero duration has already snapped and ended inside StartCoroutine.
+		if (duration <= 0f)
+		{
+			animateRoutine = null;
+		}
 	}
 
 	private IEnumerator AnimateRoutine(Vector3 endPosition, float duration)

@@ -37,15 +37,19 @@ public class ConsoleWindow : SyrotiaSingletonRuntime<ConsoleWindow>
 
     public void ClearConsole()
     {
-        logMessages.Clear();
+        lock (logMessages) logMessages.Clear();
     }
 
     private void HandleLog(string logString, string stackTrace, LogType logType)
     {
         // Once full, the whole window's worth is dropped at once rather than only the oldest, so
-        // the list shrinks to a single message.
-        if (logMessages.Count >= maxMessages) logMessages.RemoveRange(0, maxMessages);
-        logMessages.Add(new LogMessage(logString, stackTrace, logType));
+        // the list shrinks to a single message. The lock keeps OnGUI's loop from seeing the list
+        // change under it.
+        lock (logMessages)
+        {
+            if (logMessages.Count >= maxMessages) logMessages.RemoveRange(0, maxMessages);
+            logMessages.Add(new LogMessage(logString, stackTrace, logType));
+        }
         // Infinity makes the scroll view clamp to the bottom, so the newest message stays in view.
         scrollPosition = new Vector2(0, float.PositiveInfinity);
     }
@@ -59,6 +63,7 @@ public class ConsoleWindow : SyrotiaSingletonRuntime<ConsoleWindow>
         GUILayout.BeginArea(windowCoordinates);
         scrollPosition = GUILayout.BeginScrollView(scrollPosition, false, true, GUILayout.Width(windowCoordinates.width), GUILayout.Height(windowCoordinates.height));
 
+        lock (logMessages)
         foreach (LogMessage m in logMessages)
         {
             if (m.logType == LogType.Warning)

@@ -98,6 +98,7 @@ public class ContainerDispenser : MonoBehaviour, IUISelectable
         contentScroll.anchoredPosition = contentScroll.anchoredPosition.xSet(0f);
 
         ShowContents(false);
+        CancelInvoke("ShowDefaultContainerScreen");
 
         soundSource.Stop();
     }

@@ -65,7 +65,6 @@ public class ContainerVisualizer : MonoBehaviour
     private void Start()
     {
         Initialize();
-        iconMaterialProperty = new MaterialPropertyBlock();
         installCanvas.gameObject.SetActive(false);
     }
     #endregion
@@ -79,6 +78,7 @@ public class ContainerVisualizer : MonoBehaviour
         if (!initialized)
         {
             initialized = true;
+            iconMaterialProperty = new MaterialPropertyBlock();
 
             for (int i = 0; i < maxParticles; i++)
             {

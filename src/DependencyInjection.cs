@@ -216,9 +216,9 @@ public static class DependencyInjection
 		for (int i = 0; i < parameterInfos.Length; i++)
 		{
 			object returnValue = null;
-			// Short-circuit: after the first failure later parameters are not looked up and stay
-			// null, and no further errors are logged for them.
-			success = success && GetParameterValue(parameterInfos[i].ParameterType, out returnValue);
+			// Every parameter is looked up, so one that is bound is filled even after an earlier
+			// failure; each missing one logs its own error.
+			success = GetParameterValue(parameterInfos[i].ParameterType, out returnValue) && success;
 			parameters[i] = returnValue;
 		}
 

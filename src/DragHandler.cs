@@ -84,12 +84,13 @@ public class DragHandler
 	
 	public void ReleaseDragItem()
 	{
-		// This fires the release callback but leaves currentDragItem set, so IsDragging stays true
-		// until the next mouse-up.
+		// This fires the release callback and clears currentDragItem, so a later mouse-up does not
+		// release the item again.
 		if(currentDragItem != null)
 		{
 			currentDragItem.OnDragRelease();
 		}
+		currentDragItem = null;
 	}
 	
 	public bool IsDragging()

@@ -167,10 +167,10 @@ public class IntroSequence01 : MonoBehaviour
 		yield return new WaitForSeconds(1.0f);
 
 		overheadLight.material.SetColor(ShaderPropertiesUtility.standardShaderEmissionColor, Color.black);
-		overheadLightSource.enabled = false;
 		overheadLightSource.FadeIntensity(1f, 0f, 0.2f);
 
 		yield return new WaitForSeconds(11f);
+		overheadLightSource.enabled = false;
 
         targetCamera.gameObject.ShakePosition(Vector3.one * 0.02f).Time(1.5f).EaseType(iTween.EaseType.easeInOutSine).IsLocal(false).Execute();
 

@@ -128,9 +128,9 @@ public class LevelSelector : MonoBehaviour
                 newButton.interactable = true;
                 if (saveData != null)
                 {
-                    // Compares for equality, so a start level whose flags hold Finished together
-                    // with another flag keeps the full icon.
-                    if (saveData.levelFlags == LevelFlags.Finished)
+                    // A flag test, as for every other level, so Finished shows the empty icon
+                    // whatever other flags are saved with it.
+                    if (saveData.HasFlag(LevelFlags.Finished))
                     {
                         newButton.image.sprite = emptyIcon;
                     }

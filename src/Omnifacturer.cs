@@ -94,9 +94,9 @@ public class Omnifacturer : MonoBehaviour
             uiPrintAnimTimer = 0;
         }
 
-        // The head glow ramps over about one second toward 1 while printing, and back toward 0
-        // otherwise.
-        if (isPrinting && printerHeadAnimLerp < 1)
+        // The head glow ramps over about one second toward 1 while printing and stays there, and
+        // goes back toward 0 otherwise.
+        if (isPrinting)
         {
             printerHeadAnimLerp = Mathf.Clamp01(printerHeadAnimLerp + Time.deltaTime);
         }
@@ -340,6 +340,10 @@ public class Omnifacturer : MonoBehaviour
 
         // Finally, clean up after the print, whew!
         Destroy(effectsCopy);
+        foreach (Material mat in allMaterials)
+        {
+            Destroy(mat);
+        }
 
         // Recorded only after cleanup, so GetLastPrintJob returns the previous job for the whole
         // duration of a print.

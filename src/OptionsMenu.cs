@@ -34,6 +34,10 @@ public class OptionsMenu : MonoBehaviour
 		sliderEffects.value = GameConfig.data.volumeEffects;
 		SyrotiaAudio.SetVolume(AudioMixerGroupType.Music, GameConfig.data.volumeMusic);
 		SyrotiaAudio.SetVolume(AudioMixerGroupType.Effects, GameConfig.data.volumeEffects);
+		// The unit buttons show the saved temperature scale.
+		bool metric = GameConfig.data.temperatureScale == UnitConversion.TemperatureScale.Celsius;
+		btnMetric.image.color = metric ? colSelected : colDeselected;
+		btnImperial.image.color = metric ? colDeselected : colSelected;
 
 		// Each slider change saves the config straight away. Dragging a slider can therefore save
 		// many times per second.

@@ -237,11 +237,13 @@ public class PlaceableObject : MonoBehaviour, IDraggable
 
 			centerTileUnderFootprint = newCenterTile;
 
+			int i = 0;
 			foreach (SolutionFootprint.FootprintLocation tile in footPrint)
 			{
 				GameTile occupiedTile = TileManager.use.GetTileFromOffset(newCenterTile, tile.x, tile.y, false);
 
 				occupiedTile.occupyingObject = this;
+				tilesUnderFootprint[i++] = occupiedTile;
 			}
 
 			transform.position = newCenterTile.worldCenterPosition;

@@ -44,6 +44,9 @@ public class PlaceableValidityDisplayDefault : PlaceableValidityDisplayer
 
 		foreach(KeyValuePair<MeshRenderer, Material> kvp in savedMaterials)
 		{
+			// The renderer's own copy made by reading material is destroyed before the shared one
+			// returns.
+			if (kvp.Key.sharedMaterial != kvp.Value) Destroy(kvp.Key.sharedMaterial);
 			kvp.Key.sharedMaterial = kvp.Value;
 		}
 	}

@@ -46,6 +46,7 @@ public class PopupResourceSelector : PopupPanel
     public override void OpenPanel()
     {
         base.OpenPanel();
+        selectedResource = null;
         selectHighlight.gameObject.SetActive(false);
         UpdateButtons();
         BuildInfoPanel(null);
@@ -165,8 +166,8 @@ public class PopupResourceSelector : PopupPanel
     }
 
     /// <summary>
-    /// Fires with the last clicked resource, which can be null if nothing was clicked since
-    /// startup.
+    /// Fires with the resource clicked since the panel opened, which can be null if nothing was
+    /// clicked.
     /// </summary>
     private void OnSelectClicked()
     {

@@ -146,6 +146,7 @@ public class ProcessorMagnet : Processor<MagnetBlueprint>
 				yield return null;
 			}
 			outputMetal.ReceiveParticle(conveyable);
+			cargo = null;
 			workRoutine = null;
 			yield break;
 		}
@@ -154,6 +155,7 @@ public class ProcessorMagnet : Processor<MagnetBlueprint>
 			yield return null;
 		}
 		outputNonMetal.ReceiveParticle(conveyable);
+		cargo = null;
 		workRoutine = null;
 	}
 

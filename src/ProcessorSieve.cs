@@ -135,6 +135,7 @@ public class ProcessorSieve : Processor<SieveBlueprint>
 				yield return null;
 			}
 			outputSmall.ReceiveParticle(particleVisualizer);
+			cargo = null;
 			workRoutine = null;
 			yield break;
 		}
@@ -143,6 +144,7 @@ public class ProcessorSieve : Processor<SieveBlueprint>
 			yield return null;
 		}
 		outputLarge.ReceiveParticle(particleVisualizer);
+		cargo = null;
 		workRoutine = null;
 	}
 

@@ -130,11 +130,11 @@ public class Receptor : SolutionItem<ReceptorBlueprint>, IConveyor, IUISelectabl
 
 	public void ReceiveParticle(ParticleVisualizer particleVisualizer)
 	{
-		// A refuse collector goes on even with a null particle or no target; TeleportRoutine then
-		// reads the particle's transform.
+		// A refuse collector goes on with no target; a null particle is never taken, because
+		// TeleportRoutine reads the particle's transform.
 		if (particleVisualizer == null || targetResource == null)
 		{
-			if (!_isRefuseCollector) return;
+			if (!_isRefuseCollector || particleVisualizer == null) return;
 		}
 
 		// Restarting drops the previous teleport without destroying its particle.
@@ -258,7 +258,7 @@ public class Receptor : SolutionItem<ReceptorBlueprint>, IConveyor, IUISelectabl
 				builder.AppendLine();
 				builder.Append(content.amount);
 				builder.Append(" ");
-				builder.Append(content.resource.ResourceName);
+				if (content.resource != null) builder.Append(content.resource.ResourceName);
 			}
 
 			SolutionRunner.ReportError("receptor_error_wrong", new [] {builder.ToString()}, this);

@@ -53,7 +53,7 @@ public class Resource : ScriptableObject
         public float GetValueAsFloat(float defaultValue)
         {
             float result = 0;
-            if(!float.TryParse(value, out result))
+            if(!float.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result))
             {
                 result = defaultValue;
             }

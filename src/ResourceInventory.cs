@@ -33,10 +33,9 @@ public static class ResourceInventory
     {
         foreach (ResourceInventoryEntry resourceInventoryEntry in GameSave.data.storedResources)
         {
-            // Goes through ResourceValue, which does a catalog lookup for every entry scanned. An
-            // entry whose id matches no visible resource logs an error and yields null here, so
-            // reading .resourceID on it throws.
-            if (resourceInventoryEntry.ResourceValue.resourceID == resourceID)
+            // Compares the stored id, so an entry whose id matches no visible resource is simply
+            // passed over.
+            if (resourceInventoryEntry.id == resourceID)
             {
                 return resourceInventoryEntry;
             }

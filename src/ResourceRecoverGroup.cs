@@ -38,6 +38,8 @@ public class ResourceRecoverGroup : MonoBehaviour
 
 	private Coroutine animRoutine;
 
+	private AudioSourceHandle blipAudioHandle;
+
     private Resource targetResource;
 
     public int recoverScore;
@@ -78,6 +80,14 @@ public class ResourceRecoverGroup : MonoBehaviour
 		if (animRoutine != null)
 		{
 			StopCoroutine(animRoutine);
+			// A count cut short gives its looping blip back, stopped, before the new one claims
+			// another.
+			if (blipAudioHandle != null)
+			{
+				blipAudioHandle.GetSource().Stop();
+				blipAudioHandle.ReleaseIntoPool();
+				blipAudioHandle = null;
+			}
 		}
 		animRoutine = StartCoroutine(StoreAnimationRoutine(amount));
 	}
@@ -111,8 +121,8 @@ public class ResourceRecoverGroup : MonoBehaviour
 		}
 		storageArea.alpha = 1f;
 		// The looping blip source is claimed for the count and released back to the pool
-		// afterwards. A stop while counting leaves it claimed and still playing.
-		AudioSourceHandle blipAudioHandle = SyrotiaAudio.GetAudioSourceHandle(AudioMixerGroupType.Effects);
+		// afterwards; DoStoreAnimation releases it when a new call stops the count.
+		blipAudioHandle = SyrotiaAudio.GetAudioSourceHandle(AudioMixerGroupType.Effects);
 		blipAudioHandle.Claim();
 		AudioSource blipAudioSource = blipAudioHandle.GetSource();
 		blipAudioSource.clip = counterBlip;
@@ -146,6 +156,7 @@ public class ResourceRecoverGroup : MonoBehaviour
 		}
 		blipAudioSource.Stop();
 		blipAudioHandle.ReleaseIntoPool();
+		blipAudioHandle = null;
 		timer = 0f;
 		float tickShowDuration = 0.5f;
 		while (timer < tickShowDuration)

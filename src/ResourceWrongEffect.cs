@@ -28,7 +28,8 @@ public class ResourceWrongEffect : MonoBehaviour
             spawnedIconParent.SetParent(prefab.parent, false);
 
             Image icon = spawnedIconParent.gameObject.GetComponentInChildren<Image>(true);
-            icon.sprite = content.resource.icon;
+            // A content with no resource shows an empty icon.
+            icon.sprite = content.resource != null ? content.resource.icon : null;
 
             Text amountText = spawnedIconParent.gameObject.GetComponentInChildren<Text>(true);
             amountText.text = content.amount.ToString();

@@ -4,8 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.Events;
 
 /// <summary>
-/// Holds the load request. It is cleared when the load ends, so previousScene survives only while a
-/// load is in progress.
+/// Holds the load request. When the load ends only previousScene is kept, for LoadPreviousScene.
 /// </summary>
 public class SceneLoadParameters
 {
@@ -99,8 +98,8 @@ public class SceneLoader
 	}
 
 	/// <summary>
-	/// After EndLoading, loadParameters is null, so this only works while a load is still underway;
-	/// otherwise it logs an error.
+	/// Loads the scene that was left by the last load. Before any load it logs an error, and during
+	/// a load LoadScene refuses.
 	/// </summary>
 	public static void LoadPreviousScene(bool immediateLoad = false, float delayBeforeFade = 0.0f)
 	{
@@ -155,7 +154,7 @@ public class SceneLoader
 
 		Debug.Log ("================================= SCENE LOAD END (" + elapsedTime + "s) : " + sceneToLoadName + " ======================================");
 
-		loadParameters = null;
+		loadParameters = new SceneLoadParameters { previousScene = loadParameters != null ? loadParameters.previousScene : null };
 
 		// Fade from black when coming into a new scene
 		Color enterLoadColor = useCustomLoadColor ? customEnterLoadColor : ScreenFader.DefaultFadeColor;
@@ -173,7 +172,7 @@ public class SceneLoader
 			yield return new WaitForSeconds(delayBeforeFade);
 		}
 
-		ScreenFader.FadeOutCamera(ScreenFader.defaultFadeTime, ScreenFader.DefaultFadeColor);
+		ScreenFader.FadeOutCamera(ScreenFader.defaultFadeTime, useCustomLoadColor ? customEnterLoadColor : ScreenFader.DefaultFadeColor);
 		// Waits 0.1 s longer than the fade so the screen is fully covered before the scene swap.
 		yield return new WaitForSeconds (ScreenFader.defaultFadeTime + 0.1f);
 

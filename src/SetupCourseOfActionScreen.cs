@@ -30,6 +30,8 @@ public class SetupCourseOfActionScreen : MonoBehaviour, SetupSequence.ISetupSequ
 
     private Coroutine animRoutine;
 
+    private AudioSourceHandle audioHandle;
+
     public void OnStateInitialize(SetupSequence setupSequence)
     {
         // Every screen starts hidden; SetupSequence activates it only when its stage is entered.
@@ -66,6 +68,12 @@ public class SetupCourseOfActionScreen : MonoBehaviour, SetupSequence.ISetupSequ
     public void OnStateExit()
     {
         gameObject.SetActive(false);
+        // Deactivating stops the typing, so its claimed source goes back to the pool here.
+        if (audioHandle != null)
+        {
+            audioHandle.ReleaseIntoPool();
+            audioHandle = null;
+        }
     }
 
     private IEnumerator AnimRoutine()
@@ -82,7 +90,7 @@ public class SetupCourseOfActionScreen : MonoBehaviour, SetupSequence.ISetupSequ
         // Translation keys are numbered from 1: setup_courseofaction1, setup_courseofaction2, and
         // so on.
         int counter = 1;
-        AudioSourceHandle audioHandle = SyrotiaAudio.GetAudioSourceHandle(AudioMixerGroupType.Effects);
+        audioHandle = SyrotiaAudio.GetAudioSourceHandle(AudioMixerGroupType.Effects);
         AudioSource source = audioHandle.GetSource();
         source.spatialBlend = 0f;
         source.clip = textAppearSound;
@@ -113,9 +121,10 @@ public class SetupCourseOfActionScreen : MonoBehaviour, SetupSequence.ISetupSequ
                 yield return new WaitForSeconds(0.25f);
             }
         }
-        // Only reached when typing completes; if the routine is stopped early the claimed source
-        // is not released here.
+        // Only reached when typing completes; if the routine is stopped early OnStateExit releases
+        // the claimed source.
         audioHandle.ReleaseIntoPool();
+        audioHandle = null;
         SyrotiaAudio.PlayOneShot2D(AudioMixerGroupType.Effects, buttonAppearSound);
         controlButton.gameObject.SetActive(true);
         animRoutine = null;

@@ -77,14 +77,14 @@ public class SetupDiagnosticsScreen : MonoBehaviour, SetupSequence.ISetupSequenc
         SyrotiaAudio.PlayOneShot2D(AudioMixerGroupType.Effects, warningBlip);
         float duration = 0.5f;
         float timer = 0f;
-        // Three pulses of 0.5 s each. Sin of 0..1 only covers about 0 to 0.84, so the remapped
-        // alpha climbs from 0.75 to about 0.92 and jumps back each pulse.
+        // Three pulses of 0.5 s each. Each is one full sine wave, so the remapped alpha swings
+        // from 0.75 up to 1, down to 0.5 and back.
         for (int i = 0; i < 3; i++)
         {
             timer = 0f;
             while (timer < duration)
             {
-                warningText.color = warningText.color.aSet(Mathf.Sin(timer / duration).Remap(-1f, 1f, 0.5f, 1f));
+                warningText.color = warningText.color.aSet(Mathf.Sin(timer / duration * Mathf.PI * 2f).Remap(-1f, 1f, 0.5f, 1f));
                 timer += Time.deltaTime;
                 yield return null;
             }

@@ -166,9 +166,8 @@ public class SetupSequence : MonoBehaviour
         logoCompany.gameObject.SetActive(true);
         float duration = 1.5f;
         float timer = 0f;
-        // Alpha is taken from logoAI's colour, so logoCompany gets logoAI's RGB here and at the
-        // fade-out.
-        logoCompany.color = logoAI.color.aSet(0f);
+        // Only the alpha changes, so logoCompany keeps its own tint here and at the fade-out.
+        logoCompany.color = logoCompany.color.aSet(0f);
         SyrotiaAudio.PlayOneShot2D(AudioMixerGroupType.Effects, bootSound1);
         while (timer < duration)
         {
@@ -186,7 +185,7 @@ public class SetupSequence : MonoBehaviour
             timer += Time.deltaTime;
             yield return null;
         }
-        logoCompany.color = logoAI.color.aSet(0f);
+        logoCompany.color = logoCompany.color.aSet(0f);
         logoCompany.gameObject.SetActive(false);
         yield return new WaitForSeconds(1f);
         logoAI.gameObject.SetActive(true);

@@ -96,7 +96,7 @@ public class SidebarDissolver : SidebarPlaceable<SidebarDissolverData>
 
             UpdateDescriptionText();
 
-            dissolvedFlowVisualizer.UpdateTexts((int)solventUnitSlider.value);
+            dissolvedFlowVisualizer.UpdateTexts(currentData.dissolver.solventUnits);
         }
     }
 }

@@ -92,7 +92,7 @@ public class SidebarTestResults : SidebarPanelCustom<SidebarTestResultsData>
         base.gameObject.SetActive(true);
         if (this.windowAnimSequence != null)
         {
-            base.StopCoroutine(this.WindowAnimSequence());
+            base.StopCoroutine(this.windowAnimSequence);
         }
         // StartCoroutine keeps the handle so that a later exit or accept can tell whether the
         // sequence is still running.
@@ -168,7 +168,7 @@ public class SidebarTestResults : SidebarPanelCustom<SidebarTestResultsData>
     {
         if (this.windowAnimSequence != null)
         {
-            base.StopCoroutine(this.WindowAnimSequence());
+            base.StopCoroutine(this.windowAnimSequence);
         }
         // Rows are forgotten on exit, so a later accept cannot store resources from a previous
         // run.
@@ -384,8 +384,9 @@ public class SidebarTestResults : SidebarPanelCustom<SidebarTestResultsData>
                     newEntry.recoverBar.SetData(recoverScore, 0, 0);
                 }
                 // The row counts as valid when it meets its target. A resource with no minimum has
-                // a target of 0, so it always passes.
+                // a target of 0, so it always passes; a row below its target blocks Accept.
                 this.recoverGroups.Add(newEntry, recoverScore >= targetScore);
+                if (recoverScore < targetScore) this.collectedMinimum = false;
             }
         }
         //Build unrecovered icons
@@ -482,7 +483,7 @@ public class SidebarTestResults : SidebarPanelCustom<SidebarTestResultsData>
         GameSave.Save();
         if (this.windowAnimSequence != null)
         {
-            base.StopCoroutine(this.WindowAnimSequence());
+            base.StopCoroutine(this.windowAnimSequence);
         }
         // The handle is reused so the panel can track the store sequence the same way as the
         // intro.

@@ -577,11 +577,17 @@ public static class SolutionBuilder
 		// One file per level, named after the level, overwritten on each save.
 		directoryPath += UnityDirectoriesUtil.GetDirectorySeparator().ToString() + level.name.ToString() + ".txt";
 
+		string solutionXML = CurrentSolutionToXML();
+		if (string.IsNullOrEmpty(solutionXML))
+		{
+			Debug.Log("[SOLUTION BUILDER] : No solution was created. Not saving anything.");
+			return;
+		}
+
 		Debug.Log("[SOLUTION BUILDER] : Storing solution.");
 		XmlDocument resultXML = new XmlDocument();
-		// Round-trips through XmlDocument so the file is written formatted; an empty string from a
-		// null solution would throw here.
-		resultXML.LoadXml(CurrentSolutionToXML());
+		// Round-trips through XmlDocument so the file is written formatted.
+		resultXML.LoadXml(solutionXML);
 		resultXML.Save(directoryPath);
 	}
 

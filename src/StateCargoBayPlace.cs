@@ -33,26 +33,26 @@ public class StateCargoBayPlace : GameStateManager.GameState {
 	}
 
 	/// <summary>
-	/// The scroll amount is applied once per frame and not scaled by deltaTime, so the scroll speed
-	/// depends on frame rate.
+	/// The scroll amount is per second, scaled by deltaTime, so the scroll speed does not depend on
+	/// frame rate.
 	/// </summary>
 	public override void OnStateUpdate()
 	{
 		if (Input.mousePosition.x < screenScrollAreas.x)
 		{
-			cameraRailMover.ScrollView(-screenScrollUnitPerSec.x, 0);
+			cameraRailMover.ScrollView(-screenScrollUnitPerSec.x * Time.deltaTime, 0);
 		}
 		else if (Screen.width - Input.mousePosition.x < screenScrollAreas.x)
 		{
-			cameraRailMover.ScrollView(screenScrollUnitPerSec.x, 0);
+			cameraRailMover.ScrollView(screenScrollUnitPerSec.x * Time.deltaTime, 0);
 		}
 		if (Input.mousePosition.y < screenScrollAreas.y)
 		{
-			cameraRailMover.ScrollView(0, -screenScrollUnitPerSec.y);
+			cameraRailMover.ScrollView(0, -screenScrollUnitPerSec.y * Time.deltaTime);
 		}
 		else if (Screen.height - Input.mousePosition.y < screenScrollAreas.y)
 		{
-			cameraRailMover.ScrollView(0, screenScrollUnitPerSec.y);
+			cameraRailMover.ScrollView(0, screenScrollUnitPerSec.y * Time.deltaTime);
 		}
 	}
 

@@ -95,10 +95,11 @@ public class TileManager : SyrotiaSingletonExisting<TileManager> {
 	public GameTile GetTileForWorldPosition(Vector3 worldPosition, bool clamp = false)
 	{
 		Vector3 worldPositionInGridSpace = WorldPositionToGridPosition(worldPosition);
-		// Flooring to tile indices only lines up with CreateGrid when tileSize is 1. The clamp
-		// argument is not passed on, so any position outside the grid gives null.
-		int x = Mathf.FloorToInt(worldPositionInGridSpace.x); ;
-		int y = Mathf.FloorToInt(worldPositionInGridSpace.z);
+		// World units are divided by the tile size before flooring to tile indices, as CreateGrid
+		// lays them out. The clamp argument is not passed on, so any position outside the grid
+		// gives null.
+		int x = Mathf.FloorToInt(worldPositionInGridSpace.x / tileSize.x); ;
+		int y = Mathf.FloorToInt(worldPositionInGridSpace.z / tileSize.y);
 
 		return GetTileByCoords(x, y);
 	}

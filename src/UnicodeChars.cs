@@ -8,6 +8,6 @@ public static class UnicodeChars
     public static readonly string triangleUpBlack   = "\u25B2";
     public static readonly string triangleDownBlack   = "\u25BC";
 	public static readonly string xMark = "\u2613";
-    public static readonly string squaredArrowUp = "\u1F83" + "\u0039";
-    public static readonly string squaredArrowDown = "\u1F83" + "\u0062";
+    public static readonly string squaredArrowUp = "\U0001F839";
+    public static readonly string squaredArrowDown = "\U0001F83B";
 }

@@ -41,7 +41,7 @@ public static class UnityDirectoriesUtil
     // convert the path to a normal string that uses back slashes as needed.
     public static string GetProjectDataPath(bool includeTrailingSeparator = false)
     {
-        string tPath = new DirectoryInfo(Application.dataPath).ToString();
+        string tPath = new DirectoryInfo(Application.dataPath).FullName;
         return includeTrailingSeparator ? AppendTrailingSeparator(tPath) : tPath;
     }
     ///////////////////////////////////////////////////////////////////////////////////////////////

@@ -62,7 +62,7 @@ public class iTweenerRotateBy : iTweener
     public iTweenerRotateBy TargetRotation(Transform target)
     {
         // Stored apart from the vector, so a set transform wins in BuildHashtable whichever
-        // overload was called last.
+        // overload was called last; its euler angles are the amount, as iTween takes only a vector.
         _targetTransform = target;
         return this;
     }
@@ -86,7 +86,7 @@ public class iTweenerRotateBy : iTweener
         if (_targetTransform == null)
             ht.Add("amount", _targetRotation);
         else
-            ht.Add("amount", _targetTransform);
+            ht.Add("amount", _targetTransform.eulerAngles);
 
         ht.Add("space", _space);
 

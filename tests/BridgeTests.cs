@@ -1,4 +1,6 @@
 using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityStandIn;
 using Xunit;
 
 public class BridgeTests
@@ -51,5 +53,28 @@ public class BridgeTests
 		Assert.Contains("[host] sidebar shown: Cooling fan, repair cost hidden", run.Output);
 		Assert.Contains("[host] CoolingFan broken: False", run.Output);
 		Assert.Contains("[host] StorageTerminal broken: True", run.Output);
+	}
+
+	[Fact]
+	public void RubbleDroppedMidSlideStaysAndIsHeldKinematicWhenPickedUpAgain()
+	{
+		Player.Reset();
+		BobRubbleHoldable rubble = Wire.Make<BobRubbleHoldable>("BobRubble");
+		Rigidbody body = rubble.gameObject.AddComponent<Rigidbody>();
+		Wire.Set(rubble, "attachedRigidbody", body);
+		Transform hand = Wire.Go("Hand").transform;
+		hand.position = new Vector3(4f, 0f, 0f);
+		Player.Frame();
+		rubble.OnHoldStart(hand);
+		Player.Frame();
+		rubble.OnHoldEnd();
+		Vector3 dropped = rubble.transform.position;
+		Player.Seconds(0.3f);
+		Assert.Equal(dropped, rubble.transform.position);
+
+		rubble.OnHoldStart(hand);
+		rubble.OnHoldEnd();
+		rubble.OnHoldStart(hand);
+		Assert.True(body.isKinematic);
 	}
 }

@@ -42,6 +42,7 @@ public class CargoTests
 		Assert.Contains("[host] drop of Sieve on tile 6,3 refused: the machine was removed", run.Output);
 		Assert.Contains("[host] conveyor trace from the entry point: ccmrr", run.Output);
 		Assert.Contains("[host] thermal moved to tile 3,7", run.Output);
+		Assert.Contains("[host] Select with no resource picked: receptor on tile 5,5 collects resource_iron", run.Output);
 		Assert.Contains("[host] right click on Grinder(Clone): removed, 4 machines in the solution", run.Output);
 		Assert.Contains("[host] restored layout matches the saved one: True", run.Output);
 		Assert.Contains("[host] restored: Magnet 6,3 metalThresholdData=0.4", run.Output);
@@ -80,5 +81,49 @@ public class CargoTests
 		buttons[1].onClick.Invoke();
 		Assert.True(info.Find("PlayableArea").gameObject.activeSelf);
 		Assert.Equal("???", info.Find("PlayableArea/RecordTime").GetComponent<Text>().text);
+	}
+
+	[Fact]
+	public void TheEntryPointIsFoundAgainOnceItsSceneWasDestroyed()
+	{
+		Player.Reset();
+		Assets.Register();
+		GameObject first = Wire.Make<ProcessorInput>("EntryPoint").gameObject;
+		Assert.Same(first.transform, SolutionBuilder.GetEntryPoint().GetTransform());
+		UnityEngine.Object.Destroy(first);
+		Player.Frame();
+		GameObject second = Wire.Make<ProcessorInput>("EntryPoint").gameObject;
+		Assert.Same(second.transform, SolutionBuilder.GetEntryPoint().GetTransform());
+	}
+
+	[Fact]
+	public void AZeroDurationCameraMoveSnapsAndLeavesInputOn()
+	{
+		Player.Reset();
+		CameraRailMover rail = Wire.Make<CameraRailMover>("CameraRail");
+		rail.AnimateTo(new Vector3(2f, 0f, 3f), 0f);
+		Assert.Equal(new Vector3(2f, 0f, 3f), rail.transform.position);
+		Assert.False(rail.IsAnimating);
+	}
+
+	class Draggable : IDraggable
+	{
+		public int released;
+		public void OnDragStart() { }
+		public void OnDragHold() { }
+		public void OnDragRelease() { released++; }
+	}
+
+	[Fact]
+	public void AReleasedDragItemIsLetGoAndNotReleasedAgain()
+	{
+		Player.Reset();
+		DragHandler handler = new DragHandler(null, 10f);
+		Draggable first = new Draggable();
+		handler.DragItem(first);
+		handler.ReleaseDragItem();
+		Assert.False(handler.IsDragging());
+		handler.DragItem(new Draggable());
+		Assert.Equal(1, first.released);
 	}
 }

@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Linq;
+using ALTALIA.Save;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
@@ -43,6 +45,33 @@ public class InspectTests
 		Assert.Equal(new[] { "1538 °C", "7874 kg/m³" }, new[] { Styled("meltingpoint"), Styled("density") });
 		GameConfig.data.temperatureScale = UnitConversion.TemperatureScale.Fahrenheit;
 		Assert.Equal(new[] { "2800 °F", "7874 kg/m³" }, new[] { Styled("meltingpoint"), Styled("density") });
+	}
+
+	[Fact]
+	public void AnInventoryEntryOfAnUnknownIdLeavesTheOthersCounted()
+	{
+		Player.Reset();
+		Assets.Register();
+		GameSave.data = new GameSaveData();
+		ResourceInventory.AddResource("resource_unknown", 1);
+		ResourceInventory.AddResource("resource_iron", 2);
+		ResourceInventory.RemoveResource("resource_iron", 1);
+		Assert.Equal(1, ResourceInventory.GetResourceCount("resource_iron"));
+	}
+
+	[Fact]
+	public void TagValuesReadADotDecimalUnderACommaCulture()
+	{
+		CultureInfo saved = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Assert.Equal(0.5f, new Resource.ResourceTag { key = "density", value = "0.5" }.GetValueAsFloat(-1f));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = saved;
+		}
 	}
 
 	/// <summary>The counts the built resource icons show (empty where hidden), built under a hidden parent as the sidebar does.</summary>

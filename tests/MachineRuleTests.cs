@@ -246,6 +246,30 @@ public class MachineRuleTests
 	}
 	#endregion
 
+	#region Receptor
+	[Fact]
+	public void ReceptorReportsAContentWithNoResourceAndRefuseTakesNoNullParticle()
+	{
+		Receptor receptor = Build<Receptor>("Receptor");
+		receptor.TargetResource = Resources.Load<Resource>("GameResources/resource_iron");
+		ParticleData data = new ParticleData();
+		data.AddResource(receptor.TargetResource, 2);
+		ParticleVisualizer particle = ParticleCreator.use.CreateParticle(data);
+		data.contents[0].resource = null;
+		receptor.ReceiveParticle(particle);
+		Player.Seconds(3.5f);
+		Assert.Equal("receptor_error_wrong / effects 0", Errors());
+		Assert.True(receptor.IsAvailable);
+
+		Receptor refuse = Object.Instantiate((Receptor)MachineAssets.Info("Receptor").solutionItem);
+		refuse.OnWasBuilt();
+		refuse.isRefuseCollector = true;
+		refuse.ReceiveParticle(null);
+		Player.Frames(2);
+		Assert.True(refuse.IsAvailable);
+	}
+	#endregion
+
 	#region BioLeacher
 	[Fact]
 	public void BioLeacherLeachesMetalsChargingPerMetalUnit()

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
@@ -54,5 +56,40 @@ public class RunTests
 		group.recoverBar.AnimateResult();
 		Assert.True(Player.RunUntil(() => !group.recoverBar.IsAnimating()));
 		Assert.Equal("3/6", ((Text)Wire.Get(group.recoverBar, "scoreText")).text);
+	}
+
+	[Fact]
+	public void ARecoveredResourceBelowItsMinimumOffersNoAccept()
+	{
+		Player.Reset();
+		Assets.Register();
+		SidebarTestResults results = UnityEngine.Object.Instantiate(UiPrefab.Get().GetComponentInChildren<SidebarTestResults>(true));
+		results.InitializePanel(null);
+		ContainerContents level = LevelAssets.Collection.startLevel;
+		Dictionary<Resource, int> recovered = new Dictionary<Resource, int>();
+		foreach (MaterialContent minimum in level.minimumToCollect)
+			recovered.Add(minimum.resource, minimum.amount);
+		recovered[level.minimumToCollect[0].resource]--;
+		results.BuildPanelFromCustomData(new SidebarTestResultsData(level, recovered, new List<ParticleData>(), 30, 40, 60, 50, new List<SolutionRunner.SolutionError>()));
+		results.OnPanelEnter();
+		Button retry = (Button)Wire.Get(results, "buttonRetry");
+		Assert.True(Player.RunUntil(() => retry.gameObject.activeSelf, 30f));
+		Assert.False(((Button)Wire.Get(results, "buttonAccept")).gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AStoreCountCutShortStopsAndReleasesItsLoopingBlip()
+	{
+		Player.Reset();
+		Assets.Register();
+		ResourceRecoverGroup template = (ResourceRecoverGroup)Wire.Get(UiPrefab.Get().GetComponentInChildren<SidebarTestResults>(true), "recycleIconPrefab");
+		ResourceRecoverGroup group = UnityEngine.Object.Instantiate(template);
+		group.gameObject.SetActive(true);
+		group.maxCollectable = 40;
+		group.DoStoreAnimation(40);
+		Player.Seconds(0.5f);
+		group.DoStoreAnimation(1);
+		Assert.True(Player.RunUntil(() => !group.IsAnimating(), 10f));
+		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<AudioSource>(), source => source.loop && source.isPlaying);
 	}
 }

@@ -48,5 +48,9 @@ public class SceneLoaderTests
 		Assert.False(UnityEngine.SceneManagement.SceneManager.GetSceneByName("LoadingScreen").isLoaded);
 		Assert.Contains("[SceneManager] LoadScene LoadingScreen (Single)", log);
 		Assert.Contains(log, line => line.StartsWith("================================= SCENE LOAD END") && line.EndsWith(": Target ======================================"));
+
+		SceneLoader.LoadPreviousScene();
+		Assert.True(UnityStandIn.Player.RunUntil(() => !SceneLoader.IsLoading, 10f));
+		Assert.True(UnityEngine.SceneManagement.SceneManager.GetSceneByName("Origin").isLoaded);
 	}
 }

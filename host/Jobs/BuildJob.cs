@@ -1,6 +1,7 @@
 // Job script: build a solution in the cargo bay (CargoBayMove on Level01). Drags machines from the
 // building sidebar onto the grid (one drop on an occupied tile is refused), tunes a magnet and a
-// thermal with their sliders, sets two receptors through the resource selector, moves one machine
+// thermal with their sliders, sets two receptors through the resource selector (and presses Select
+// on it once with nothing picked), moves one machine
 // with the move tool, removes one with the RemoveItem input, pans, zooms and rotates the camera,
 // then leaves (the layout is saved) and loads the level again to find the same layout.
 using System;
@@ -46,6 +47,10 @@ static class BuildJob
 		Console.WriteLine("[host] thermal moved to tile " + Tile(thermal));
 		SetReceptor(iron, "resource_iron");
 		SetReceptor(plastic, "resource_plastic");
+		Select(iron);
+		Game.Click(Game.Find<SidebarReceptor>().transform.Find("ResourceButton").GetComponent<Button>());
+		Game.Click(Game.Find<PopupResourceSelector>().transform.Find("SelectButton").GetComponent<Button>());
+		Console.WriteLine("[host] Select with no resource picked: receptor on tile " + Tile(iron) + " collects " + ((Receptor)iron).TargetResource.resourceID);
 
 		Remove(grinder);
 		MoveCamera();
