@@ -44,14 +44,21 @@ public class RunTests
 		Assert.Contains("[host] after Retry: state CargoBayMove, panel none, receptor highlight Off", job.Output);
 	}
 
-	[Fact]
-	public void RecoverBarCountsUpToTheRecoveredOfWhatTheContainerHeld()
+	/// <summary>A recover row cloned from the results panel's template, shown.</summary>
+	static ResourceRecoverGroup Group()
 	{
 		Player.Reset();
 		Assets.Register();
 		ResourceRecoverGroup template = (ResourceRecoverGroup)Wire.Get(UiPrefab.Get().GetComponentInChildren<SidebarTestResults>(true), "recycleIconPrefab");
 		ResourceRecoverGroup group = UnityEngine.Object.Instantiate(template);
 		group.gameObject.SetActive(true);
+		return group;
+	}
+
+	[Fact]
+	public void RecoverBarCountsUpToTheRecoveredOfWhatTheContainerHeld()
+	{
+		ResourceRecoverGroup group = Group();
 		group.recoverBar.SetData(3, 2, 6);
 		group.recoverBar.AnimateResult();
 		Assert.True(Player.RunUntil(() => !group.recoverBar.IsAnimating()));
@@ -80,11 +87,7 @@ public class RunTests
 	[Fact]
 	public void AStoreCountCutShortStopsAndReleasesItsLoopingBlip()
 	{
-		Player.Reset();
-		Assets.Register();
-		ResourceRecoverGroup template = (ResourceRecoverGroup)Wire.Get(UiPrefab.Get().GetComponentInChildren<SidebarTestResults>(true), "recycleIconPrefab");
-		ResourceRecoverGroup group = UnityEngine.Object.Instantiate(template);
-		group.gameObject.SetActive(true);
+		ResourceRecoverGroup group = Group();
 		group.maxCollectable = 40;
 		group.DoStoreAnimation(40);
 		Player.Seconds(0.5f);
